@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class EffectPosition : MonoBehaviour
+{
+	void Start()
+    {
+		
+	}
+	void OnEnable()
+    {
+    }
+	void Update()
+    {
+        // Mirrors the camera position through this object, so the effect faces away from the
+        // camera.
+        var x = transform.position - (Camera.main.transform.position - transform.position);
+        transform.LookAt(x, Camera.main.transform.up);
+    }
+}

@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System.Security.Cryptography;
+/// <summary>
+/// 方向指示控制
+/// </summary>
+public class PointerMove : MonoBehaviour
+{
+
+	public GameObject self;
+	public GameObject obj;
+	public RectTransform Pointer;
+
+	float direction;
+	float direction_new;
+
+	//宽和高
+	public float a = 300f;
+	public float b = 200f;
+
+	public ImgShowType show_type = ImgShowType.矩形;
+	public enum ImgShowType 
+	{
+		椭圆,
+		矩形,
+	}
+
+	void Awake()
+	{
+		self = GameObject.Find("Main Camera").gameObject;
+	}
+
+	void Loadinformation()
+	{
+		
+		List<AIHole> enemys = GameMain.Instance.enemys;
+		var markers = MarkerManager.Instance.Marker;
+		for (int i = 0; i < enemys.Count; i++)
+		{
+			// Assumes markers[i] belongs to enemys[i]; the enemy list must not grow after Creat
+			// without a new call.
+			MakerPointer(enemys[i].gameObject, markers[i].GetComponent<RectTransform>());
+		}
+	}
+	/// <summary>
+	/// 创建指示器
+	/// </summary>
+	/// <param name="obj"></param>
+	void MakerPointer(GameObject obj, RectTransform Pointer)
+	{
+		Vector3 dir = obj.transform.position - this.transform.position;
+		dir.y = 0;
+		dir = dir.normalized;
+
+		// The dot product is clamped to the range -1 to 1 before Acos, since rounding can push it
+		// just outside and Acos would then return NaN.
+		direction = Vector3.Dot(dir , self.transform.forward);
+		Vector3 VectorRight = Vector3.Cross(dir, self.transform.forward);
+
+		if (direction > 1)
+		{
+			direction = 1;
+		}
+		if (direction < -1)
+		{
+			direction = -1;
+		}
+		direction = Mathf.Acos(direction) * Mathf.Rad2Deg;
+		// The cross product's Y value picks the side, giving the pointer its left or right sign.
+		Pointer.transform.rotation = Quaternion.Euler(new Vector3(0, 0, direction * (VectorRight.y > 0 ? 1 : -1)));
+
+		Vector3 LocalPosition = Vector3.zero;
+
+		if (direction == 0)
+		{
+			LocalPosition = new Vector3(0, b, 0);
+		}
+		else if (direction == 180)
+		{
+			LocalPosition = new Vector3(0, -b, 0);
+		}
+		else
+		{
+			direction_new = 90 - direction;
+
+			// Tangent of the angle measured from the horizontal screen axis; the constant converts
+			// degrees to radians.
+			float res = Mathf.Tan(0.017453292f * direction_new);
+
+			switch (show_type)
+			{
+				case ImgShowType.椭圆:
+					// Point on the ellipse with half-axes a and b where the line of slope res
+					// crosses it.
+					LocalPosition.x = a * b * Mathf.Sqrt(1 / (b * b + a * a * res * res));
+					LocalPosition.y = res * LocalPosition.x;
+					LocalPosition.z = 0;
+					if (VectorRight.y > 0)
+					{
+						LocalPosition.x = LocalPosition.x * -1f;
+					}
+					break;
+				case ImgShowType.矩形:
+					// First tries the top or bottom edge; when that lands beyond the width, it
+					// uses the side edge at height a times res.
+					LocalPosition.x = b / res;
+					if (LocalPosition.x > -1 * a && LocalPosition.x < a)
+					{
+						LocalPosition.y = b;
+
+						if (direction > 90)
+						{
+							LocalPosition.y = b * -1f;
+							LocalPosition.x = LocalPosition.x * -1f;
+						}
+					}
+
+					else
+					{
+						LocalPosition.y = a * res;
+
+						if (LocalPosition.y > -1 * b && LocalPosition.y < b)
+						{
+							LocalPosition.x = LocalPosition.y / res;
+						}
+
+					}
+
+					if (VectorRight.y > 0)
+					{
+						LocalPosition.x = LocalPosition.x * -1f;
+					}
+					break;
+			}
+		}
+		Pointer.transform.localPosition = LocalPosition;
+    }
+    void Start()
+    {
+        // Half the screen size minus a 50 pixel margin, so the pointers stay on screen.
+        a = Screen.width / 2 - 50;
+        b = Screen.height / 2 - 50;
+    }
+    void Update()
+    {
+        Loadinformation();
+    }
+
+}
