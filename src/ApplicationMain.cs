@@ -1,6 +1,3 @@
-using AudioPool;
-using COSXML.Auth;
-using DG.Tweening;
 using StateMachines.Application;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.iOS;
 
 /// <summary>
 /// Plain singleton, created lazily, that wraps Unity's Social API. Results arrive through its

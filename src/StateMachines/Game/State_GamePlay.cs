@@ -127,7 +127,7 @@ namespace StateMachines.Game
 
             // The timer runs only while time remains, a player exists and the level is not
             // cleared. It therefore freezes while the win screen is up.
-            if (ui.timeCount > 0 && GameMain.Instance.Player!=null && GameMain.Instance.Player.isEatAll==false)
+            if (ui.timeCount > 0 && GameMain.Instance.Player!=null && ((PlayerHole)GameMain.Instance.Player).isEatAll==false)
             {
                 ui.timeCount -= deltaTime;
                 timeUse += deltaTime;
@@ -147,7 +147,7 @@ namespace StateMachines.Game
                 {
                     GoNextTimeOut();
                 }
-                if ((GameMain.Instance.Player.gameFailed))
+                if (((PlayerHole)GameMain.Instance.Player).gameFailed)
                 {
                     GoNext();
                 }
