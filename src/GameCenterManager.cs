@@ -54,7 +54,7 @@ public class GameCenterManager
 
     void Init()
         {
-
+        Social.localUser.Authenticate(HandleAuthenticated);
         }
     /// <summary>
     /// If authentication already succeeded, the callback runs at once and is dropped. Otherwise it
@@ -155,7 +155,7 @@ public class GameCenterManager
         uploadScoreCallback = UploadCallback;
         if (Social.localUser.authenticated)
             {
-            
+            Social.ReportScore(Score, LeaderboardId, HandleScoreReported);
             }
         else
             {

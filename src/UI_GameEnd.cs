@@ -48,6 +48,8 @@ class UI_GameEnd : AUIBase
         timeTitle = transform.Find("Time/Text").GetComponent<Text>();
         resultTime = transform.Find("Time/Time").GetComponent<Text>();
         faild = transform.Find ("Faild/Text").GetComponent<Text>();
+        Share.onClick.AddListener(ShareBtnClick);
+        Rate.onClick.AddListener(ResultRate);
     }
 
     void Start()

@@ -57,6 +57,7 @@ internal class UI_GamePlay : AUIBase {
     }
 
     private void ClickAddTime() {
+        AndroidSDK.Instance.CAll_ShowInterstitialAd(new AndroidSDKGameEvent<bool>(AdClick));
     }
 
     private void AdClick(bool cuss) {

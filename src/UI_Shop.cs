@@ -68,6 +68,8 @@ class UI_Shop : AUIBase
 	void Awake(){
 		ReMoveAD.onClick.AddListener (RemoveAD);
 		Recovery.onClick.AddListener (RecoveryAD);
+		closeBtn = transform.Find ("CloseBtn").GetComponent<Button> ();
+		closeBtn.onClick.AddListener (CloseUI);
 		InitInfo ();
 	}
 

@@ -228,7 +228,7 @@ namespace UnityEngine
         internal static readonly List<Rigidbody> Bodies = new List<Rigidbody>();
         internal static readonly List<Collider> Colliders = new List<Collider>();
         static readonly bool[,] ignored = new bool[32, 32];
-        static int steps; public static double[] T = new double[4];
+        static int steps;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         struct Shape
@@ -265,13 +265,11 @@ namespace UnityEngine
             steps++;
             Bodies.RemoveAll(b => b.destroyed);
             Colliders.RemoveAll(c => c.destroyed);
-            var sw = System.Diagnostics.Stopwatch.StartNew();
-            foreach (Rigidbody body in Bodies.ToArray())
-                if (!body.destroyed && body.gameObject.activeInHierarchy) body.Integrate(dt);
-            T[3]+=sw.Elapsed.TotalMilliseconds; sw.Restart();
-            Gather(); T[0]+=sw.Elapsed.TotalMilliseconds; sw.Restart();
-            Ground(dt); T[1]+=sw.Elapsed.TotalMilliseconds; sw.Restart();
-            Triggers(); T[2]+=sw.Elapsed.TotalMilliseconds;
+            foreach (Rigidbody body in Bodies)
+                if (body.gameObject.activeInHierarchy) body.Integrate(dt);
+            Gather();
+            Ground(dt);
+            Triggers();
         }
 
         /// <summary>The world shapes of the active colliders that are triggers or belong to a body.</summary>
@@ -382,9 +380,8 @@ namespace UnityEngine
                     int j = order[k];
                     ref Shape o = ref shapes[j];
                     if (j == i || o.body == null || (t.body != null && o.body == t.body)) continue;
-                    // Two triggers that both have bodies meet twice: keep one.
-                    if (o.collider.isTrigger && t.body != null && j < i) continue;
                     if (ignored[t.layer & 31, o.layer & 31] || !Overlap(t, o)) continue;
+                    // One entry per pair, though two triggers with bodies meet from both sides.
                     now.Add(t.collider.order < o.collider.order ? (t.collider, o.collider) : (o.collider, t.collider));
                 }
             }

@@ -56,10 +56,11 @@ namespace UnityEngine
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
 
-        /// <summary>True when a sphere of that radius round the point is at least partly in view.</summary>
-        internal bool Sees(Vector3 position, float radius)
+        /// <summary>True when the sphere round the box is at least partly in view.</summary>
+        internal bool Sees(Bounds box)
         {
-            Vector3 p = Local(position);
+            Vector3 p = Local(box.center);
+            float radius = box.extents.magnitude;
             if (p.z + radius < nearClipPlane) return false;
             float h = HalfHeight(Math.Max(p.z, nearClipPlane));
             return Math.Abs(p.x) <= h * aspect + radius && Math.Abs(p.y) <= h + radius;
@@ -89,8 +90,7 @@ namespace UnityEngine
             foreach (Renderer r in renderers.ToArray())
             {
                 if (r.destroyed) continue;
-                bool shown = r.enabled && r.gameObject.activeInHierarchy && camera != null
-                    && camera.Sees(r.transform.position, r.bounds.extents.magnitude);
+                bool shown = r.enabled && r.gameObject.activeInHierarchy && camera != null && camera.Sees(r.bounds);
                 if (shown == r.visible) continue;
                 r.visible = shown;
                 foreach (Component c in r.gameObject.Components.ToArray())

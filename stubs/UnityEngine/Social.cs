@@ -17,6 +17,12 @@ namespace UnityEngine
         public static void ShowLeaderboardUI() { Debug.Log("social: show leaderboard"); }
         public static void ShowAchievementsUI() { Debug.Log("social: show achievements"); }
 
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            Debug.Log("social: report score " + score + " to " + board + " (not signed in)");
+            if (callback != null) callback(false);
+        }
+
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             Debug.Log("social: report progress " + achievementID + " " + progress + " (not signed in)");
