@@ -26,15 +26,17 @@ public class CutMap : MonoBehaviour {
             }
         }
 
-        // Always takes child 0, since a reparented child leaves the list; a child outside every
-        // tile stays put.
-        for (int i = transform.childCount; i > 0; i--) {
+        // Takes the first child not yet looked at, since a reparented child leaves the list; a
+        // child outside every tile stays put and is passed over.
+        for (int i = transform.childCount, kept = 0; i > 0; i--) {
+            Transform child = transform.GetChild(kept);
             foreach (Transform tr in pool) {
-                if (new Bounds(Vector3.zero, Vector3.one * size / count).Contains(tr.InverseTransformPoint(transform.GetChild(0).position))) {
-                    transform.GetChild(0).parent = tr;
+                if (new Bounds(Vector3.zero, Vector3.one * size / count).Contains(tr.InverseTransformPoint(child.position))) {
+                    child.parent = tr;
                     break;
                 }
             }
+            if (child.parent == transform) kept++;
         }
     }
 }

@@ -189,6 +189,7 @@ class GameMain : MonoBehaviour
             {
               
                 PlayerPos = hole.transform.position;
+                GameSave.Instance.Save_Size = hole.Size;
                 
                 // gameOver is cleared before the call, so it fires once and the handler may set a
                 // new one.

@@ -44,6 +44,7 @@ class UI_Win : AUIBase {
 		rateBtn.onClick.AddListener (StarRate);
 	}
 	private void Start(){
+		InitByLanguage ();
 	}
 
 

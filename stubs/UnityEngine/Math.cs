@@ -63,7 +63,7 @@ namespace UnityEngine
     /// </summary>
     public static class Random
     {
-        private static readonly System.Random rng = new System.Random();
+        private static readonly System.Random rng = new System.Random(1);
 
         /// <summary>A float in 0..1, both ends included.</summary>
         public static float value

@@ -21,7 +21,7 @@ namespace UnityEngine
         public Vector3 centerOfMass = Vector3.zero;
         [NonSerialized] Vector3 mVelocity, mAngularVelocity, force, torque;
         [NonSerialized] bool sleeping, hasMove;
-        [NonSerialized] Vector3 movePosition;
+        [NonSerialized] Vector3 movePosition, moveFrom;
         // Per-step state: pushed = a force came since the last step; wasAbove = not sunk into the ground.
         [NonSerialized] internal bool pushed, wasAbove = true, held;
         [NonSerialized] internal float low, high, shift;
@@ -65,10 +65,12 @@ namespace UnityEngine
             else mAngularVelocity += t;
         }
 
-        /// <summary>The body is put at the position at the next physics step.</summary>
+        /// <summary>The body is put at the position at the next physics step, unless its transform was
+        /// placed elsewhere in between.</summary>
         public void MovePosition(Vector3 position)
         {
             movePosition = position;
+            moveFrom = transform.position;
             hasMove = true;
         }
 
@@ -89,7 +91,7 @@ namespace UnityEngine
         {
             if (hasMove)
             {
-                transform.position = movePosition;
+                if (transform.position == moveFrom) transform.position = movePosition;
                 hasMove = false;
             }
             if (isKinematic || sleeping)
