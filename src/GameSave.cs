@@ -401,8 +401,9 @@ public class GameSave
     {
         get
         {
-            // Stored as a long date, so only the day survives. Defaults to today.
-            return DateTime.Parse(PlayerPrefs.GetString("LastCheckTime", DateTime.Today.ToLongDateString()));
+            // Stored as a long date, so only the day survives. Defaults to today. Read back in that
+            // same format ("D"), which DateTime.Parse does not take in every culture (zh-CN).
+            return DateTime.ParseExact(PlayerPrefs.GetString("LastCheckTime", DateTime.Today.ToLongDateString()), "D", null);
         }
         set
         {

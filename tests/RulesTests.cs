@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using StateMachines;
 using UnityEngine;
 using Xunit;
@@ -44,14 +45,23 @@ public class RulesTests : EngineTest
             save.LastCheckTime = DateTime.Today.AddDays(-daysAgo);
             return save.CheckCount;
         }
-        Assert.Equal(0, save.CheckCount); // nothing stored
-        Assert.Equal(3, Check(2, 1));     // checked yesterday: one more
-        Assert.Equal(3, save.CheckCount); // read again today: stamped, so the same
-        Assert.Equal(DateTime.Today, save.LastCheckTime);
-        Assert.Equal(4, Check(4, 0));     // already checked today
-        Assert.Equal(0, Check(5, 1));     // past five wraps to 0
-        Assert.Equal(1, Check(3, 3));     // a gap of 3 days loses 2
-        Assert.Equal(0, Check(1, 4));     // never below 0
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("zh-CN"); // dates as a Chinese device writes them
+        try
+        {
+            Assert.Equal(0, save.CheckCount); // nothing stored
+            Assert.Equal(3, Check(2, 1));     // checked yesterday: one more
+            Assert.Equal(3, save.CheckCount); // read again today: stamped, so the same
+            Assert.Equal(DateTime.Today, save.LastCheckTime);
+            Assert.Equal(4, Check(4, 0));     // already checked today
+            Assert.Equal(0, Check(5, 1));     // past five wraps to 0
+            Assert.Equal(1, Check(3, 3));     // a gap of 3 days loses 2
+            Assert.Equal(0, Check(1, 4));     // never below 0
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

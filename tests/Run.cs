@@ -54,9 +54,20 @@ class Run
     /// <summary>The text shown at a path in the last screen printout of a run.</summary>
     public static string Text(string screen, string path)
     {
-        MatchCollection all = Regex.Matches(screen, "^text " + Regex.Escape(path) + ": \"(.*)\"$", RegexOptions.Multiline);
+        MatchCollection all = Regex.Matches(screen, "^text " + Regex.Escape(path) + ": \"([\\s\\S]*?)\"$", RegexOptions.Multiline);
         return all.Count == 0 ? null : all[all.Count - 1].Groups[1].Value;
     }
+
+    /// <summary>The position of a visible object in the last screen printout of a run.</summary>
+    public static float[] At(string screen, string path)
+    {
+        MatchCollection all = Regex.Matches(screen, "^visible " + Regex.Escape(path) + @" at \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)$", RegexOptions.Multiline);
+        Assert.NotEmpty(all);
+        GroupCollection g = all[all.Count - 1].Groups;
+        return new[] { Number(g[1].Value), Number(g[2].Value), Number(g[3].Value) };
+    }
+
+    static float Number(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
     public static List<string> Lines(string screen, string prefix)
     {

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Application, Screen, SystemInfo, Debug, PlayerPrefs, Resources and
-// TextAsset: the device is this machine, saved preferences are a file in the folder named by
+// TextAsset: the device is an Android phone played on this machine, saved preferences are a file in the folder named by
 // GAME_DATA_DIR, and resources are files beside the program. Written from what src/ calls.
 using System;
 using System.Collections.Generic;
@@ -9,13 +9,13 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, French, German, Japanese, Korean, Spanish, Unknown }
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         /// <summary>From the machine's culture: LANG=zh_CN.UTF-8 gives Chinese.</summary>
         public static SystemLanguage systemLanguage
