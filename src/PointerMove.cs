@@ -121,7 +121,7 @@ public class PointerMove : MonoBehaviour
 
 						if (LocalPosition.y > -1 * b && LocalPosition.y < b)
 						{
-							LocalPosition.x = LocalPosition.y / res;
+							LocalPosition.x = a;
 						}
 
 					}
