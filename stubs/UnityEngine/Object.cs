@@ -16,10 +16,6 @@ namespace UnityEngine
     }
     [AttributeUsage(AttributeTargets.Method)]
     public class ContextMenu : Attribute { public ContextMenu(string name) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
     public class Object
     {
@@ -42,7 +38,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public int GetInstanceID() { return base.GetHashCode(); }
 
         public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 
@@ -54,15 +49,6 @@ namespace UnityEngine
             return (T)(Object)copy.GetComponent(original.GetType());
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = Instantiate(original, null);
-            Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
-        }
-
         public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
@@ -72,8 +58,6 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        public static void Destroy(Object obj, float delay) { Destroy(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
     }
 
     /// <summary>Copies a hierarchy: its serialized fields, with references inside the copy pointing at the copy.</summary>
@@ -280,19 +264,12 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in Components) if (c is T t) list.Add(t);
-            return list.ToArray();
-        }
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
             foreach (Component c in Components.ToArray())
@@ -314,7 +291,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -343,7 +319,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
@@ -364,7 +339,6 @@ namespace UnityEngine
                 else PlayerLoop.Disable(this);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -386,9 +360,5 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
-        public void Invoke(string methodName, float time) { PlayerLoop.InvokeLater(this, methodName, time); }
-        public static void print(object message) { Debug.Log(message); }
     }
 }

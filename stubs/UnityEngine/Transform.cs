@@ -44,8 +44,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root { get { return mParent == null ? this : mParent.root; } }
-
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -150,10 +148,6 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public int GetSiblingIndex()
-        {
-            return mParent == null ? PlayerLoop.Roots.IndexOf(this) : mParent.Children.IndexOf(this);
-        }
         public void SetSiblingIndex(int index)
         {
             List<Transform> list = mParent == null ? PlayerLoop.Roots : mParent.Children;
