@@ -145,10 +145,11 @@ class Hole : AFood
                     if (Vector3.Distance(eater.transform.position, transform.position) < radiusDifference)  //食物在hole表面之内
                     {
                         eater.Size += Size;
+                        Text eatenName = GetName(); // found while this hole is still active
                         Eaten();
                         if (UI_GamePlay.instance != null && eater.GetComponent<PlayerHole>() != null)
                         {
-                            UI_GamePlay.instance.AddTip(eater.Name.text, GetName().text);
+                            UI_GamePlay.instance.AddTip(eater.Name.text, eatenName.text);
                         }
 
                     }

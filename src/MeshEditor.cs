@@ -19,6 +19,8 @@ public class MeshEditor : MonoBehaviour {
         CheckPath(path, PATH_TEXTURE);
     }
     private void CheckPath(string path, string folder) {
+        string dir = System.IO.Path.Combine(path, folder);
+        if (!System.IO.Directory.Exists(dir)) System.IO.Directory.CreateDirectory(dir);
     }
     public GameObject[] assets;
 }

@@ -16,23 +16,18 @@ public class VisibleOrInvisible : MonoBehaviour {
 
     [SerializeField]
     GameObject Name;
-    private int id;
     int ID {
         get
         {
-            // Parsed once from the name object; an ID of 0 is read again each time and never
-            // drives a marker.
-            if (id == 0)
-            {
-                id = int.Parse(Name.name);
-            }
-            return id;
+            // Parsed from the name object each time, since a pooled hole is renamed when reused.
+            return int.Parse(Name.name);
         }
     }
 
     private void OnBecameVisible()
     {
-        if (ID != 0)
+        // Only an AI hole has a marker; the player's hole has none.
+        if (Name.GetComponent<AIHole>() != null)
         {
             // The marker is shown only while this object is off-screen. The ID indexes the marker
             // list directly, so it must be within the list's range.
@@ -42,7 +37,7 @@ public class VisibleOrInvisible : MonoBehaviour {
 
     private void OnBecameInvisible()
     {
-        if (ID != 0)
+        if (Name.GetComponent<AIHole>() != null)
         {
             MarkerManager.Instance.Marker[ID].gameObject.SetActive(true);
         }

@@ -37,9 +37,9 @@ public class PointerMove : MonoBehaviour
 		var markers = MarkerManager.Instance.Marker;
 		for (int i = 0; i < enemys.Count; i++)
 		{
-			// Assumes markers[i] belongs to enemys[i]; the enemy list must not grow after Creat
-			// without a new call.
-			MakerPointer(enemys[i].gameObject, markers[i].GetComponent<RectTransform>());
+			// Each AI's marker is found by the AI's name, its index in the marker list, since a
+			// swallowed AI leaves the enemy list while its marker stays.
+			MakerPointer(enemys[i].gameObject, markers[int.Parse(enemys[i].name)].GetComponent<RectTransform>());
 		}
 	}
 	/// <summary>

@@ -49,7 +49,20 @@ public class PropertyManager
     }
     private void TextInit()
     {
-       
+        TextAsset txtAssets = Resources.Load<TextAsset>("Text/CarSkinsFile");
+        foreach (var item in txtAssets.text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries))
+        {
+            if (item.IndexOf("#") == 0) continue;
+            string[] cols = item.Split(',');
+            int id = int.Parse(cols[0]);
+            AUnlockInfo info = new AUnlockInfo();
+            info.car = new ACar(cols[1], id);
+            string[] bodys = cols[2].Split(';');
+            for (int i = 0; i < bodys.Length; i++) info.bodycolors.Add(i, new AColor(id, i, bodys[i]));
+            string[] roofs = cols[3].Split(';');
+            for (int i = 0; i < roofs.Length; i++) info.roofcolors.Add(i, new AColor(id, i, roofs[i]));
+            AllCarinfo.Add(id, info);
+        }
     }
 
     /************************************通用接口*****************************************/

@@ -35,6 +35,13 @@ public class SkinManager
 
     private void Init()
     {
+        TextAsset txtAssets = Resources.Load<TextAsset>("Text/CarSkinsFile");
+        foreach (var item in txtAssets.text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            if (item.IndexOf("#") == 0) continue;
+            string[] cols = item.Split(',');
+            CarSchemeDict.Add(int.Parse(cols[0]), new ACarScheme(cols[4], cols[5]));
+        }
     }
     internal Dictionary<int, int> GetBodyColorIdForId(int id)
     {
