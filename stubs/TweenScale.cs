@@ -5,9 +5,9 @@ using UnityEngine;
 
 public class TweenScale : MonoBehaviour
 {
-    public Vector3 from = Vector3.one;
-    public Vector3 to = Vector3.one;
-    public float duration = 1f;
+    Vector3 from = Vector3.one;
+    Vector3 to = Vector3.one;
+    float duration = 1f;
 
     float factor;
     bool playing;

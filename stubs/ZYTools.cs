@@ -12,7 +12,7 @@ using UnityEngine;
 public class ZYTools : MonoBehaviour
 {
     /// <summary>The environment variable that names the parameter file.</summary>
-    public const string ParamsFileVariable = "GAME_PARAMS_FILE";
+    const string ParamsFileVariable = "GAME_PARAMS_FILE";
 
     public event Action<string> kOnGetParamBack;
     public event Action<string> kOnGetParamError;

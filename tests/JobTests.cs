@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The program jobs P1 to P23, each run from the start as a player runs it.</summary>
+/// <summary>The program jobs P1 to P24, each run from the start as a player runs it.</summary>
 public class LobbyJobs
 {
     const string Start = "wait 3;click Canvas/UI_GameStart/StartBtn;";
@@ -111,7 +111,7 @@ public class PlayJobs
     }
 
     [Fact]
-    public void P7_P8_AiRoamsAndSwallowsTheIdlePlayer()
+    public void P8_AiRoamsAndSwallowsTheIdlePlayer()
     {
         var run = new Run();
         string screen = run.Play(Start + "screen;wait 6;screen;wait 25;screen");
@@ -122,14 +122,22 @@ public class PlayJobs
     }
 
     [Fact]
-    public void P9_MarkersSitOnTheScreenEdgeForAiOffScreen()
+    public void P7_P9_PlayerSwallowsAis_AndEachArrowKeepsToItsOwnAi()
     {
-        var run = new Run();
-        string screen = run.Play(Start + "wait 1;screen");
-        var markers = Regex.Matches(screen, @"image MarkerCanvas/\d+ at \(([-\d.]+), ([-\d.]+), 0.0\)");
-        Assert.NotEmpty(markers);
-        foreach (Match m in markers)
-            Assert.True(m.Groups[1].Value.TrimStart('-') == "490.0" || m.Groups[2].Value.TrimStart('-') == "910.0", m.Value);
+        var run = new Run("PlayerRadius=10", "AIholeMinSize=20", "AIholeMaxSize=30");
+        string[] screens = run.Play(Start + "wait 25.5;screen;press 540 900;move 545 1200;wait 1;screen;wait 2.5;screen;wait 0.5;screen;release")
+            .Split("visible Main Camera/Flash");
+        Assert.Equal(4, Run.Lines(screens[1], "visible Managers/EnemyManager/").Count);
+        Assert.Empty(Run.Lines(screens[1], "image MarkerCanvas/")); // every AI on screen: no arrow
+        Assert.StartsWith(" 成功吞噬了", Run.Text(screens[2], "Canvas/UI_GamePlay/Kill"));
+        var before = Run.Lines(screens[3], "image MarkerCanvas/");
+        var after = Run.Lines(screens[4], "image MarkerCanvas/");
+        Assert.Equal(new[] { "0", "3" }, after.ConvertAll(line => line.Split('/', ' ')[2]));
+        for (int i = 0; i < after.Count; i++)
+        {
+            Assert.NotEqual(before[i], after[i]); // each arrow follows its AI
+            Assert.Matches(@"at \(-?490.0, |, -?910.0, 0.0\)", after[i]);
+        }
     }
 }
 
@@ -220,7 +228,7 @@ public class EndJobs
     }
 
     [Fact]
-    public void P23_AddTimeShowsAnAdAndToastsWithoutAClick()
+    public void P23_AddTimeGives60SecondsForAClickedAd_ElseToasts()
     {
         var run = new Run("Interstitial=1");
         run.Play(Start + "wait 1;click Canvas/UI_GamePlay/Addtime");
@@ -228,6 +236,20 @@ public class EndJobs
         Assert.Contains("android: toast 操作失败", run.Log);
         string screen = new Run().Play(Start + "wait 1;screen");
         Assert.DoesNotContain("Canvas/UI_GamePlay/Addtime", screen);
+        screen = new Run("Interstitial=1") { AdClick = "1" }.Play(Start + "wait 1;click Canvas/UI_GamePlay/Addtime;wait 0.1;screen");
+        Assert.StartsWith("03:5", Run.Text(screen, "Canvas/UI_GamePlay/GameInfo/GameTime"));
+    }
+
+    [Fact]
+    public void P24_LeavingAndQuittingKeepTheRunTimeAndCountdown()
+    {
+        var run = new Run();
+        run.Play("wait 1;away;wait 1");
+        Assert.Equal("", run.Out); // away is a command of the start
+        string[] prefs = File.ReadAllLines(Path.Combine(run.DataDir, "PlayerPrefs.txt"));
+        Assert.Contains("RunTime\t0", prefs); // seconds of play: no whole minute yet
+        Assert.Contains(prefs, line => line.StartsWith("timing\t"));
+        Assert.Contains(prefs, line => line.StartsWith("if_timing\t"));
     }
 }
 
@@ -249,8 +271,9 @@ public class ServiceJobs
     public void P16_ShopPurchaseFailsUnpaid()
     {
         var run = new Run();
-        string screen = run.Play("wait 3;click Canvas/UI_GameStart/SettingBtn;click Canvas/UI_Setting/Shop;click Canvas/UI_Shop/RemoveAD;screen;click Canvas/UI_Shop/CloseBtn;screen");
+        string screen = run.Play("wait 3;click Canvas/UI_GameStart/SettingBtn;click Canvas/UI_Setting/Shop;click Canvas/UI_Shop/RemoveAD;screen;click Canvas/UI_PurchaseFailed/OK;click Canvas/UI_Shop/CloseBtn;screen");
         Assert.Contains("text Canvas/UI_PurchaseFailed/Text", screen);
+        Assert.DoesNotContain("UI_PurchaseFailed", screen.Substring(screen.LastIndexOf("UI_PurchaseFailed/OK/Text") + 30));
         Assert.DoesNotContain("UI_Loading", screen);
         Assert.DoesNotContain("UI_Shop", screen.Substring(screen.LastIndexOf("CloseBtn/Text") + 20));
         Assert.DoesNotContain("IsRemoveAD\tTrue", File.ReadAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt")));

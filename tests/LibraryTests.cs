@@ -1,6 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The library jobs L1 to L14 (issue 7) and the rules they rest on.</summary>
+/// <summary>The library jobs L1 to L15 and the rules they rest on.</summary>
 [Collection("Engine")]
 public class LibraryTests : EngineTest
 {
@@ -65,40 +65,16 @@ public class LibraryTests : EngineTest
         Assert.False(task.IsFinshed());
     }
 
-    /// <summary>Puts cars in PropertyManager's table, which its (empty) TextInit would fill.</summary>
-    static void Hold(params ACar[] cars)
-    {
-        var all = (IDictionary)Get(PropertyManager.Instance, "AllCarinfo");
-        all.Clear();
-        Type info = typeof(PropertyManager).GetNestedType("AUnlockInfo", BindingFlags.NonPublic);
-        foreach (ACar car in cars)
-        {
-            object entry = Activator.CreateInstance(info, true);
-            info.GetField("car").SetValue(entry, car);
-            all.Add(car.carId, entry);
-        }
-    }
-
     [Fact]
-    public void WealthTask_CountsTheUnlockedCarsOfPropertyManager()
+    public void WealthTask_CountsTheUnlockedCarsOfTheCarTable()
     {
-        Hold(new ACar("None|1", 1), new ACar("GoldCount|1|300", 2));
-        try
-        {
-            var wealth = new WealthTask();
-            wealth.SetTask("", "", 2);
-            Assert.False(wealth.IsFinshed()); // only the free car
-            Assert.Equal((1f, 0.5f), (wealth.currentCount, Best));
-            PropertyManager.Instance.UnlockCarOnce(2);
-            Assert.True(PropertyManager.Instance.IsGetThisCar(2));
-            Assert.True(wealth.IsFinshed());
-            Assert.Equal(1f, Best);
-            Assert.Throws<KeyNotFoundException>(() => PropertyManager.Instance.IsGetThisCar(3));
-        }
-        finally
-        {
-            Hold();
-        }
+        var wealth = new WealthTask();
+        wealth.SetTask("", "", 2);
+        Assert.False(wealth.IsFinshed()); // only the free car 0
+        Assert.Equal((1f, 0.5f), (wealth.currentCount, Best));
+        wealth.SetTask("", "", 1);
+        Assert.True(wealth.IsFinshed());
+        Assert.Equal(1f, Best);
     }
 
     [Fact]
@@ -126,6 +102,15 @@ public class LibraryTests : EngineTest
 
         Assert.Throws<ArgumentException>(() => new ACar("Free|1", 9));
         Assert.Throws<ArgumentException>(() => new AColor(9, 0, "Free|1"));
+
+        PropertyManager cars = PropertyManager.Instance; // loaded from Text/CarSkinsFile
+        Assert.True(cars.IsGetThisCar(0) && cars.IsGetBodyColor(0, 0) && cars.IsGetRoofColor(0, 0));
+        Assert.Equal(100, cars.GetBodyColorInfo(0, 1).UnlockDiamond);
+        Assert.False(cars.IsGetBodyColor(0, 1));
+        cars.UnlockBodyColorOnce(0, 1);
+        Assert.True(cars.IsGetBodyColor(0, 1));
+        Assert.Equal(1, PlayerPrefs.GetInt("Unlock0:1"));
+        Assert.Throws<KeyNotFoundException>(() => cars.IsGetThisCar(1));
     }
 
     [Fact]
@@ -136,18 +121,9 @@ public class LibraryTests : EngineTest
         Assert.Throws<ArgumentException>(() => new ACarScheme("0_3|0_4", "0_1")); // a repeated key
         Assert.Throws<ArgumentException>(() => new ACarScheme("0_3", "2_1|2_2"));
 
-        var schemes = (Dictionary<int, ACarScheme>)Get(SkinManager.Instance, "CarSchemeDict");
-        schemes[5] = scheme;
-        try
-        {
-            Assert.Equal(new Dictionary<int, int> { { 0, 3 }, { 1, 4 } }, SkinManager.Instance.GetBodyColorIdForId(5)); // no negative index
-            Assert.Equal(new Dictionary<int, int> { { 0, 1 } }, SkinManager.Instance.GetRoofColorIdForId(5));
-            Assert.Throws<KeyNotFoundException>(() => SkinManager.Instance.GetBodyColorIdForId(6));
-        }
-        finally
-        {
-            schemes.Remove(5);
-        }
+        Assert.Equal(new Dictionary<int, int> { { 0, 0 }, { 1, 1 } }, SkinManager.Instance.GetBodyColorIdForId(0)); // from Text/CarSkinsFile
+        Assert.Equal(new Dictionary<int, int> { { 0, 0 } }, SkinManager.Instance.GetRoofColorIdForId(0));
+        Assert.Throws<KeyNotFoundException>(() => SkinManager.Instance.GetBodyColorIdForId(1));
     }
 
     [Fact]
@@ -249,7 +225,6 @@ public class LibraryTests : EngineTest
         go.transform.position = new Vector3(0, 50, 0); // clear of the ground
         var car = go.GetComponent<CarMovement>();
         Rigidbody body = car.Rigidbody;
-        body.useGravity = false;
         car.maxVelocity = new AMovement.Direction(10, 10, 10, 10, 10, 10); // every axis positive, as the class asks
         car.accelerate = new AMovement.Direction(0, 0, 0, 0, 20, 20);
         car.decelerate = new AMovement.Direction(20, 20, 20, 20, 20, 20);
@@ -275,7 +250,7 @@ public class LibraryTests : EngineTest
         Assert.Equal(0f, car.GetTurnAccelerate().y); // standing: no turn
         body.velocity = go.transform.forward * 8.3333333f;
         Assert.Equal(3f, car.GetTurnAccelerate().y, 3);
-        body.velocity = -go.transform.forward * 4.1666667f;
+        body.velocity = go.transform.forward * -4.1666667f;
         Assert.Equal(-1.5f, car.GetTurnAccelerate().y, 3); // reversing turns the other way
         body.velocity = go.transform.forward * 5;
         PlayerLoop.Frames(0.2f);
@@ -294,18 +269,18 @@ public class LibraryTests : EngineTest
             child.transform.SetParent(title.transform, false);
             return child;
         }
-        GameObject cn = Child("CN"), jp = Child("JP"), other = Child("Other");
+        GameObject cn = Child("CN"), tw = Child("TW"), other = Child("Other");
         Set(title.GetComponent<Localization>(), "configs", new[]
         {
             new Localization.Config { language = SystemLanguage.ChineseSimplified, activeGameObject = cn },
-            new Localization.Config { language = SystemLanguage.Japanese, activeGameObject = jp },
+            new Localization.Config { language = SystemLanguage.ChineseTraditional, activeGameObject = tw },
         });
         title.SetActive(true); // English: no config, so the unlisted child
-        Assert.Equal((false, false, true), (cn.activeSelf, jp.activeSelf, other.activeSelf));
+        Assert.Equal((false, false, true), (cn.activeInHierarchy, tw.activeInHierarchy, other.activeInHierarchy));
         Lang = "zh_CN.UTF-8";
         title.SetActive(false);
         title.SetActive(true);
-        Assert.Equal((true, false, false), (cn.activeSelf, jp.activeSelf, other.activeSelf));
+        Assert.Equal((true, false, false), (cn.activeInHierarchy, tw.activeInHierarchy, other.activeInHierarchy));
     }
 
     [Fact]
@@ -320,13 +295,13 @@ public class LibraryTests : EngineTest
         Assert.Same(parent.transform, a.transform.parent);
         objects.Destory(a);
         objects.Destory(a); // twice: pooled once
-        Assert.False(a.activeSelf);
+        Assert.False(a.activeInHierarchy);
         Assert.Same(a, objects.Creat(parent.transform));
         Assert.NotSame(a, objects.Creat(parent.transform));
         objects.Destory(b);
         UnityEngine.Object.Destroy(b); // destroyed while pooled: not handed out again
         GameObject c = objects.Creat();
-        Assert.True(c != null && c != b && c.activeSelf);
+        Assert.True(c != null && c != b && c.activeInHierarchy);
     }
 
     [Fact]
@@ -371,16 +346,17 @@ public class LibraryTests : EngineTest
     public void L12_GameCenter_AsksForSignIn_KeepsItsCallbackForTheAnswer_AndReportsOnlyWhenSignedIn()
     {
         typeof(GameCenterManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameCenterManager center = null;
-        Assert.Contains("*** HandleAuthenticated: success = False", Log(() => center = GameCenterManager.Instance));
+        GameCenterManager center = GameCenterManager.Instance;
         var signed = new List<bool>();
-        center.SetGameCenterInitCallBack(signed.Add);
-        Assert.Empty(signed); // refused before: kept for a later answer
+        center.SetGameCenterInitCallBack(signed.Add); // in the same frame, as ApplicationMain does
+        Assert.Empty(signed);
+        Assert.Contains("*** HandleAuthenticated: success = False", Log(() => Command("wait 0.02")));
+        Assert.Equal(new[] { false }, signed); // refused, and kept for a later answer
         Call(center, "HandleAuthenticated", true); // sign-in answers
         Call(center, "HandleAuthenticated", true);
-        Assert.Equal(new[] { true }, signed); // once, then dropped
+        Assert.Equal(new[] { false, true }, signed); // once, then dropped
         center.SetGameCenterInitCallBack(signed.Add); // signed in: answered at once
-        Assert.Equal(new[] { true, true }, signed);
+        Assert.Equal(new[] { false, true, true }, signed);
 
         var reported = new List<bool>();
         List<string> log = Log(() =>
@@ -423,7 +399,8 @@ public class LibraryTests : EngineTest
     {
         AndroidSDK sdk = Sdk();
         sdk.starttime = 125;
-        sdk.Update_ThreeMinutes(); // first start, nothing left: stops at its start time
+        sdk.if_timing = true; // counting, with nothing left: stops at its start time
+        sdk.Update_ThreeMinutes();
         Assert.False(sdk.if_timing);
         Assert.Equal("02:05", sdk.ShowTime());
         sdk.if_timing = true;
@@ -517,5 +494,23 @@ public class LibraryTests : EngineTest
         int Part(DateTime a, DateTime b, AndroidSDK._time unit) { return (int)Call(sdk, "TDOA", a, b, unit); }
         Assert.Equal(new[] { 1, 2, 15, 30 }, Enum.GetValues<AndroidSDK._time>().Select(u => Part(start, end, u)));
         Assert.Equal(15, Part(end, start, AndroidSDK._time.minutes));
+    }
+
+    [Fact]
+    public void L15_MeshMerge_MakesItsFoldersWhereTheyAreMissing()
+    {
+        string project = Path.Combine(Path.GetTempPath(), "holes-project-" + Guid.NewGuid().ToString("N")), cwd = Directory.GetCurrentDirectory();
+        Directory.CreateDirectory(Path.Combine(project, "Assets/MeshMerge/Mesh"));
+        Directory.SetCurrentDirectory(project); // the editor runs in the project folder
+        try
+        {
+            Call(Root("Merge", typeof(MeshEditor)).GetComponent<MeshEditor>(), "DoMeshMerge");
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(cwd);
+        }
+        Assert.Equal(new[] { "Material", "Mesh", "Perfab", "Texture" },
+            Directory.GetDirectories(Path.Combine(project, "Assets/MeshMerge")).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
     }
 }

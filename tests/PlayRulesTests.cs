@@ -22,7 +22,9 @@ public class PlayRulesTests : EngineTest
     static void WithTable(string table, string[] prefabs, Action check)
     {
         var registered = (IDictionary)typeof(Resources).GetField("assets", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        Resources.Register("Text/CarsFile", new TextAsset(table));
+        // Text assets come from files, so the stand-in's constructor is not public: the table is made into one through it.
+        var text = (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { table }, null);
+        Resources.Register("Text/CarsFile", text);
         foreach (string path in prefabs) Resources.Register(path, Root(path.Split('/')[1]));
         tableInstance.SetValue(null, null);
         try { check(); }
@@ -165,11 +167,11 @@ public class PlayRulesTests : EngineTest
         Assert.Equal((3f, 1.5f), (big.Radius, small.Radius));
         big.SetEatting(small); // as its trigger does on touching
         PlayerLoop.Frame();
-        Assert.True(small.gameObject.activeSelf); // 1.6 from the centre: sticks out of the bigger one
+        Assert.True(small.gameObject.activeInHierarchy); // 1.6 from the centre: sticks out of the bigger one
         small.transform.position = new Vector3(0, 0, 1.4f);
         PlayerLoop.Frame();
-        Assert.False(small.gameObject.activeSelf);
-        Assert.True(big.gameObject.activeSelf);
+        Assert.False(small.gameObject.activeInHierarchy);
+        Assert.True(big.gameObject.activeInHierarchy);
         Assert.Equal(17f, big.Size);
     }
 
@@ -183,10 +185,10 @@ public class PlayRulesTests : EngineTest
         food.gameObject.SetActive(true);
         food.transform.position = new Vector3(4, 0.1f, 5);
         hole.CheckEatting(food);
-        Assert.True(food.gameObject.activeSelf);
+        Assert.True(food.gameObject.activeInHierarchy);
         food.centerOfMass = new Vector3(0, -0.2f, 0);
         hole.CheckEatting(food);
-        Assert.False(food.gameObject.activeSelf);
+        Assert.False(food.gameObject.activeInHierarchy);
         Assert.Equal(5f, hole.Size);
     }
 
@@ -278,7 +280,7 @@ public class PlayRulesTests : EngineTest
         PlayerLoop.Frames(0.6f);
         Assert.Same(last, control.target); // the last no bigger than itself, not the nearest
         Assert.Same(threat, control.runAway);
-        Assert.True(Vector3.Angle(control.dir, Vector3.left) < 0.1f, "chasing: " + control.dir);
+        Assert.True(Vector3.Angle(control.dir, new Vector3(-1, 0, 0)) < 0.1f, "chasing: " + control.dir);
         threat.transform.position = new Vector3(0, 0, 3.5f); // within 1.3 of its radius
         PlayerLoop.Frame();
         Assert.True(Vector3.Angle(control.dir, Vector3.back) < 0.1f, "fleeing: " + control.dir);
@@ -359,10 +361,10 @@ public class PlayRulesTests : EngineTest
         Set(main, "aiScore", 1000f); // more left in the scene: not judged
         player.gameObject.SetActive(true);
         PlayerLoop.Frame();
-        Assert.False(crown.activeSelf || player.gameFailed);
+        Assert.False(crown.activeInHierarchy || player.gameFailed);
         Set(main, "aiScore", 100f);
         PlayerLoop.Frame();
-        Assert.True(crown.activeSelf); // 3 of 5 under 10
+        Assert.True(crown.activeInHierarchy); // 3 of 5 under 10
         Assert.False(player.gameFailed);
         Set(main.enemys[0], "size", 10f);
         PlayerLoop.Frame();
@@ -406,11 +408,11 @@ public class PlayRulesTests : EngineTest
             result.UpdateState(0.4f);
             Assert.Null(machine.Next);
             result.UpdateState(0.1f);
-            Assert.Equal(answer != null, screen.gameObject.activeSelf);
+            Assert.Equal(answer != null, screen.gameObject.activeInHierarchy);
             if (answer != null)
             {
                 Assert.Null(machine.Next);
-                answer.onClick.Invoke();
+                Command("click Canvas/UI_Reborn/" + answer.name);
                 Assert.Equal(answer == yes, machine.reborned);
             }
             result.ExitState();
@@ -514,7 +516,7 @@ public class PlayRulesTests : EngineTest
         string interstitial = AndroidSDK.INTERSTITIAL, range = AndroidSDK.TIME_RANGE, title = AndroidSDK.RateTitleEN;
         int rateCount = GameDefine.RateCount, reborn = GameDefine.Reborn;
         float best = GameDefine.Score_Best, time = GameDefine.PlayerTime, countdown = GameDefine.REBORN_TIME;
-        Environment.SetEnvironmentVariable(ZYTools.ParamsFileVariable, file);
+        Environment.SetEnvironmentVariable("GAME_PARAMS_FILE", file);
         try
         {
             Root("AndroidSDK", typeof(ZYTools), typeof(AndroidSDK)).SetActive(true);
@@ -525,7 +527,7 @@ public class PlayRulesTests : EngineTest
         }
         finally
         {
-            Environment.SetEnvironmentVariable(ZYTools.ParamsFileVariable, null);
+            Environment.SetEnvironmentVariable("GAME_PARAMS_FILE", null);
             File.Delete(file);
             AndroidSDK.INTERSTITIAL = interstitial;
             AndroidSDK.TIME_RANGE = range;

@@ -177,7 +177,7 @@ public class RulesTests : EngineTest
         Assert.Equal(new Vector3(1, 0, 2), first.transform.localPosition);
 
         first.DestroyEntity();
-        Assert.False(first.gameObject.activeSelf);
+        Assert.False(first.gameObject.activeInHierarchy);
         Assert.Null(first.transform.parent);
         var again = (Counter)manager.Creat(parent.transform);
         Assert.Same(first, again);

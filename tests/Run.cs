@@ -14,6 +14,7 @@ class Run
     public readonly string DataDir = Path.Combine(Path.GetTempPath(), "holes-test-" + Guid.NewGuid().ToString("N"));
     public string Params;
     public string Lang = "en_US.UTF-8";
+    public string AdClick = "";
     public string Out = "", Log = "";
 
     public Run(params string[] parameters)
@@ -39,6 +40,7 @@ class Run
         start.Environment["GAME_DATA_DIR"] = DataDir;
         start.Environment["LANG"] = Lang;
         start.Environment["GAME_PARAMS_FILE"] = Params ?? "";
+        start.Environment["GAME_AD_CLICK"] = AdClick;
         using (Process p = Process.Start(start))
         {
             var log = p.StandardError.ReadToEndAsync();

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Java bridge (AndroidJavaClass, AndroidJavaObject): the Android activity of
 // the device. Each call is printed on the player log as what the device would do; ads answer the
-// AndroidSDK object through SendMessage as closed without a click; AppQuit quits. A
+// AndroidSDK object through SendMessage as closed without a click, or as clicked when the setting
+// GAME_AD_CLICK=1 says the player taps them; AppQuit quits. A
 // java.util.HashMap keeps what is put in it. Written from what src/AndroidSDK.cs calls.
 using System.Collections.Generic;
 using System.Text;
@@ -41,7 +42,6 @@ namespace UnityEngine
                 map.TryGetValue(key, out previous);
                 map[key] = args[1]?.ToString();
             }
-            else if (methodName == "get") map.TryGetValue(args[0]?.ToString(), out previous);
             return previous is ReturnType r ? r : default(ReturnType);
         }
 
@@ -55,12 +55,12 @@ namespace UnityEngine
                     Debug.Log("android: toast " + args[0]);
                     break;
                 case "ShowInterstitialAd":
-                    Debug.Log("android: ShowInterstitialAd (closed without a click)");
-                    Answer("OnInterstitialAdClick", "0");
+                    Debug.Log("android: ShowInterstitialAd (" + (AdClicked ? "clicked" : "closed without a click") + ")");
+                    Answer("OnInterstitialAdClick", AdClicked ? "1" : "0");
                     break;
                 case "ShowVideoAd":
-                    Debug.Log("android: ShowVideoAd (closed without a click)");
-                    Answer("OnVideoAdCallBack", "0");
+                    Debug.Log("android: ShowVideoAd (" + (AdClicked ? "clicked" : "closed without a click") + ")");
+                    Answer("OnVideoAdCallBack", AdClicked ? "1" : "0");
                     break;
                 case "AppQuit":
                     Debug.Log("android: AppQuit");
@@ -71,6 +71,9 @@ namespace UnityEngine
                     break;
             }
         }
+
+        /// <summary>The player taps each ad shown when the setting GAME_AD_CLICK is 1.</summary>
+        static bool AdClicked { get { return System.Environment.GetEnvironmentVariable("GAME_AD_CLICK") == "1"; } }
 
         /// <summary>The device answers the game as Unity's native side does: SendMessage to the AndroidSDK object.</summary>
         static void Answer(string methodName, string value)

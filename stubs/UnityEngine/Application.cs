@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { Android }
 
-    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, French, German, Japanese, Korean, Spanish, Unknown }
+    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English }
 
     public static class Application
     {
@@ -68,8 +68,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
-        public static void LogException(Exception e) { Console.Error.WriteLine("exception: " + e); }
+        internal static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
+        internal static void LogException(Exception e) { Console.Error.WriteLine("exception: " + e); }
     }
 
     /// <summary>Preferences kept in one file, PlayerPrefs.txt, under Application.persistentDataPath.</summary>
@@ -130,7 +130,6 @@ namespace UnityEngine
         {
             return Values.TryGetValue(key, out string s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0); }
         public static float GetFloat(string key, float defaultValue)
         {
             return Values.TryGetValue(key, out string s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
@@ -164,7 +163,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; private set; }
-        public TextAsset(string text) { this.text = text; }
+        internal TextAsset(string text) { this.text = text; }
     }
 
     /// <summary>Text assets are Resources/PATH.txt beside the program; prefabs are what the start registers.</summary>

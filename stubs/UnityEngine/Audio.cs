@@ -1,14 +1,12 @@
 // Stand-in for Unity's audio (AudioSource, AudioClip, UnityEngine.Audio.AudioMixer): nothing is
 // heard; a source says what it plays on the player log and counts as playing for its clip's length
-// of game time; a mixer keeps the values set on it. Written from what src/ calls.
-using System.Collections.Generic;
-
+// of game time; a mixer says on the player log what is set on it. Written from what src/ calls.
 namespace UnityEngine
 {
     /// <summary>A sound of a given length; the start makes its placeholder clips with Create.</summary>
     public class AudioClip : Object
     {
-        public float length { get; private set; }
+        internal float length { get; private set; }
 
         AudioClip() { }
 
@@ -33,28 +31,18 @@ namespace UnityEngine
             Debug.Log("audio: play " + (clip != null ? clip.name : "(no clip)"));
             endTime = clip != null ? Time.time + clip.length : float.NegativeInfinity;
         }
-
-        public void Stop() { endTime = float.NegativeInfinity; }
     }
 }
 
 namespace UnityEngine.Audio
 {
-    /// <summary>Keeps each exposed value set on it (volumes in dB).</summary>
+    /// <summary>Prints each exposed value set on it (volumes in dB).</summary>
     public class AudioMixer : Object
     {
-        readonly Dictionary<string, float> values = new Dictionary<string, float>();
-
         public bool SetFloat(string name, float value)
         {
-            values[name] = value;
             Debug.Log("audio: mixer " + name + " = " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return true;
-        }
-
-        public bool GetFloat(string name, out float value)
-        {
-            return values.TryGetValue(name, out value);
         }
     }
 }

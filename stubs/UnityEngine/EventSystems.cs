@@ -29,14 +29,10 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject(int pointerId) { return pointerOverUI; }
     }
 
-    public class BaseEventData
+    /// <summary>What a drag handler is given; nothing here makes drags, so it carries nothing.</summary>
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        PointerEventData() { }
     }
 
     public interface IDragHandler { void OnDrag(PointerEventData eventData); }

@@ -5,7 +5,8 @@ using System.Globalization;
 namespace UnityEngine
 {
     /// <summary>
-    /// Float helpers. Lerp and MoveTowards clamp as Unity's do; RoundToInt rounds halves to even.
+    /// Float helpers. Lerp clamps its t to 0..1, MoveTowards never passes its target; RoundToInt
+    /// rounds halves to even.
     /// </summary>
     public static class Mathf
     {
@@ -36,12 +37,17 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
-        /// <summary>Moves current toward target by at most maxDelta, never past it.</summary>
+        /// <summary>
+        /// The target when it is at most maxDelta away (or is current itself); otherwise one step of
+        /// maxDelta from current toward it (away from it for a negative maxDelta).
+        /// </summary>
         public static float MoveTowards(float current, float target, float maxDelta)
         {
-            if (Math.Abs(target - current) <= maxDelta)
+            float gap = target - current;
+            float distance = Math.Abs(gap);
+            if (distance <= maxDelta || distance == 0f)
                 return target;
-            return current + Math.Sign(target - current) * maxDelta;
+            return current + gap / distance * maxDelta;
         }
 
         internal static float Clamp01(float value)
@@ -66,7 +72,7 @@ namespace UnityEngine
         private static readonly System.Random rng = new System.Random(1);
 
         /// <summary>A float in 0..1, both ends included.</summary>
-        public static float value
+        static float value
         {
             get { return (float)(rng.Next(0, (1 << 24) + 1) / (double)(1 << 24)); }
         }
@@ -103,29 +109,24 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
-        public float sqrMagnitude { get { return x * x + y * y; } }
         public float magnitude { get { return MathF.Sqrt(x * x + y * y); } }
 
-        /// <summary>This vector with length 1, or zero when it is too short to normalise.</summary>
+        /// <summary>This vector with length 1, or zero when it is shorter than Vector3.ShortestLength.</summary>
         public Vector2 normalized
         {
             get
             {
-                float mag = magnitude;
-                return mag > 1e-5f ? new Vector2(x / mag, y / mag) : zero;
+                float length = magnitude;
+                if (!(length >= Vector3.ShortestLength))
+                    return zero;
+                return new Vector2(x / length, y / length);
             }
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-
-        /// <summary>True when the vectors are within a tiny distance of each other.</summary>
-        public static bool operator ==(Vector2 lhs, Vector2 rhs) { return (lhs - rhs).sqrMagnitude < 1e-10f; }
-        public static bool operator !=(Vector2 lhs, Vector2 rhs) { return !(lhs == rhs); }
 
         /// <summary>Drops z.</summary>
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -135,11 +136,6 @@ namespace UnityEngine
         public bool Equals(Vector2 other) { return x.Equals(other.x) && y.Equals(other.y); }
         public override bool Equals(object other) { return other is Vector2 v && Equals(v); }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
-
-        public override string ToString()
-        {
-            return "(" + Mathf.Format(x, "F1") + ", " + Mathf.Format(y, "F1") + ")";
-        }
     }
 
     /// <summary>
@@ -163,20 +159,26 @@ namespace UnityEngine
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
         public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
-        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+        /// <summary>
+        /// The stand-in's own choice: a vector shorter than this has no direction to speak of, so
+        /// normalizing it gives zero rather than a blown-up rounding error.
+        /// </summary>
+        internal const float ShortestLength = 1e-6f;
+
+        internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return MathF.Sqrt(x * x + y * y + z * z); } }
 
-        /// <summary>This vector with length 1, or zero when it is too short to normalise.</summary>
+        /// <summary>This vector with length 1, or zero when it is shorter than ShortestLength.</summary>
         public Vector3 normalized
         {
             get
             {
-                float mag = magnitude;
-                return mag > 1e-5f ? new Vector3(x / mag, y / mag, z / mag) : zero;
+                float length = magnitude;
+                if (!(length >= ShortestLength))
+                    return zero;
+                return this / length;
             }
         }
 
@@ -198,16 +200,18 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        /// <summary>Unsigned angle in degrees, 0..180; 0 when either vector is (nearly) zero.</summary>
+        /// <summary>
+        /// Unsigned angle in degrees, 0..180, from the sine (length of the cross product) and the
+        /// cosine (dot product) of the pair; 0 when either vector is zero, since both are then 0.
+        /// </summary>
         public static float Angle(Vector3 from, Vector3 to)
         {
-            double denominator = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1e-15)
-                return 0f;
-            double dot = Dot(from, to) / denominator;
-            if (dot < -1.0) dot = -1.0;
-            if (dot > 1.0) dot = 1.0;
-            return (float)(Math.Acos(dot) * (180.0 / Math.PI));
+            double cx = (double)from.y * to.z - (double)from.z * to.y;
+            double cy = (double)from.z * to.x - (double)from.x * to.z;
+            double cz = (double)from.x * to.y - (double)from.y * to.x;
+            double sine = Math.Sqrt(cx * cx + cy * cy + cz * cz);
+            double cosine = (double)from.x * to.x + (double)from.y * to.y + (double)from.z * to.z;
+            return (float)(Math.Atan2(sine, cosine) * (180.0 / Math.PI));
         }
 
         /// <summary>Interpolates from a to b by t clamped to 0..1.</summary>
@@ -217,33 +221,29 @@ namespace UnityEngine
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        /// <summary>Moves current toward target by at most maxDistanceDelta, never past it.</summary>
+        /// <summary>
+        /// The target when it is at most maxDistanceDelta away (or is current itself); otherwise one
+        /// step of maxDistanceDelta from current along the line to it.
+        /// </summary>
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
-            Vector3 delta = target - current;
-            float sqrDist = delta.sqrMagnitude;
-            if (sqrDist == 0f || (maxDistanceDelta >= 0f && sqrDist <= maxDistanceDelta * maxDistanceDelta))
+            Vector3 gap = target - current;
+            float distance = gap.magnitude;
+            if (distance <= maxDistanceDelta || distance == 0f)
                 return target;
-            float dist = MathF.Sqrt(sqrDist);
-            return current + delta / dist * maxDistanceDelta;
+            return current + gap * (maxDistanceDelta / distance);
         }
 
         /// <summary>Component-wise product.</summary>
-        public static Vector3 Scale(Vector3 a, Vector3 b)
+        internal static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-        /// <summary>True when the vectors are within a tiny distance of each other.</summary>
-        public static bool operator ==(Vector3 lhs, Vector3 rhs) { return (lhs - rhs).sqrMagnitude < 1e-10f; }
-        public static bool operator !=(Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
 
         public bool Equals(Vector3 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z); }
         public override bool Equals(object other) { return other is Vector3 v && Equals(v); }
@@ -256,17 +256,17 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A rotation. q * v rotates v; (a * b) * v == a * (b * v). A positive angle about y turns
+    /// A rotation. q * v rotates v; Compose(a, b) * v == a * (b * v). A positive angle about y turns
     /// forward (0,0,1) toward right (1,0,0); a positive angle about x turns forward toward down.
     /// </summary>
     public struct Quaternion : IEquatable<Quaternion>
     {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
+        internal float x;
+        internal float y;
+        internal float z;
+        internal float w;
 
-        public Quaternion(float x, float y, float z, float w)
+        internal Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
             this.y = y;
@@ -274,15 +274,16 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+        internal static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-        public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
+        /// <summary>The rotation by inner, then by outer.</summary>
+        internal static Quaternion Compose(Quaternion outer, Quaternion inner)
         {
             return new Quaternion(
-                lhs.w * rhs.x + lhs.x * rhs.w + lhs.y * rhs.z - lhs.z * rhs.y,
-                lhs.w * rhs.y + lhs.y * rhs.w + lhs.z * rhs.x - lhs.x * rhs.z,
-                lhs.w * rhs.z + lhs.z * rhs.w + lhs.x * rhs.y - lhs.y * rhs.x,
-                lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
+                outer.w * inner.x + outer.x * inner.w + outer.y * inner.z - outer.z * inner.y,
+                outer.w * inner.y + outer.y * inner.w + outer.z * inner.x - outer.x * inner.z,
+                outer.w * inner.z + outer.z * inner.w + outer.x * inner.y - outer.y * inner.x,
+                outer.w * inner.w - outer.x * inner.x - outer.y * inner.y - outer.z * inner.z);
         }
 
         /// <summary>Rotates the point by the rotation.</summary>
@@ -290,12 +291,12 @@ namespace UnityEngine
         {
             // v' = v + w*t + q.xyz x t, with t = 2 * (q.xyz x v).
             Vector3 u = new Vector3(rotation.x, rotation.y, rotation.z);
-            Vector3 t = 2f * Vector3.Cross(u, point);
-            return point + rotation.w * t + Vector3.Cross(u, t);
+            Vector3 t = Vector3.Cross(u, point) * 2f;
+            return point + t * rotation.w + Vector3.Cross(u, t);
         }
 
         /// <summary>The opposite rotation.</summary>
-        public static Quaternion Inverse(Quaternion rotation)
+        internal static Quaternion Inverse(Quaternion rotation)
         {
             float n = rotation.x * rotation.x + rotation.y * rotation.y + rotation.z * rotation.z + rotation.w * rotation.w;
             if (n <= 0f)
@@ -312,7 +313,7 @@ namespace UnityEngine
             Quaternion qx = new Quaternion((float)Math.Sin(hx), 0f, 0f, (float)Math.Cos(hx));
             Quaternion qy = new Quaternion(0f, (float)Math.Sin(hy), 0f, (float)Math.Cos(hy));
             Quaternion qz = new Quaternion(0f, 0f, (float)Math.Sin(hz), (float)Math.Cos(hz));
-            return qy * qx * qz;
+            return Compose(qy, Compose(qx, qz));
         }
 
         public static Quaternion Euler(Vector3 euler)
@@ -321,73 +322,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The angles in degrees, each in 0..360, such that Euler(eulerAngles) is this rotation.
-        /// Setting it replaces the rotation with Euler(value).
-        /// </summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double qx = x, qy = y, qz = z, qw = w;
-                double n = Math.Sqrt(qx * qx + qy * qy + qz * qz + qw * qw);
-                if (n <= 0.0)
-                    return Vector3.zero;
-                qx /= n; qy /= n; qz /= n; qw /= n;
-
-                // Rotation matrix rows used below; R = Ry * Rx * Rz.
-                double m00 = 1.0 - 2.0 * (qy * qy + qz * qz);
-                double m02 = 2.0 * (qx * qz + qw * qy);
-                double m10 = 2.0 * (qx * qy + qw * qz);
-                double m11 = 1.0 - 2.0 * (qx * qx + qz * qz);
-                double m12 = 2.0 * (qy * qz - qw * qx);
-                double m20 = 2.0 * (qx * qz - qw * qy);
-                double m22 = 1.0 - 2.0 * (qx * qx + qy * qy);
-
-                // m12 = -sin(x) and (m10, m11) = cos(x) * (sin(z), cos(z)), with cos(x) >= 0.
-                double cosX = Math.Sqrt(m10 * m10 + m11 * m11);
-                double ax = Math.Atan2(-m12, cosX);
-                double ay, az;
-                if (cosX > 1e-6)
-                {
-                    ay = Math.Atan2(m02, m22);
-                    az = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    // Looking straight up or down: y and z turn about the same axis, so z is 0.
-                    ay = Math.Atan2(-m20, m00);
-                    az = 0.0;
-                }
-                const double toDeg = 180.0 / Math.PI;
-                return new Vector3(Wrap360(ax * toDeg), Wrap360(ay * toDeg), Wrap360(az * toDeg));
-            }
-            set
-            {
-                this = Euler(value);
-            }
-        }
-
-        private static float Wrap360(double degrees)
-        {
-            double d = degrees % 360.0;
-            if (d < 0.0) d += 360.0;
-            float f = (float)d;
-            if (f >= 360f) f = 0f;
-            if (f == 0f) f = 0f; // no negative zero
-            return f;
-        }
-
-        /// <summary>The rotation whose forward is the given direction and whose up is as near upwards as it can be.</summary>
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
-        /// <summary>
         /// The rotation whose forward (z) is the given direction and whose up (y) lies in the plane
         /// of forward and upwards. Identity for a zero direction.
         /// </summary>
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        internal static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
             if (f.sqrMagnitude == 0f)
@@ -446,11 +384,6 @@ namespace UnityEngine
         public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
         public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
         public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
-        public override string ToString()
-        {
-            return "(" + Mathf.Format(x, "F1") + ", " + Mathf.Format(y, "F1") + ", " + Mathf.Format(z, "F1") + ", " + Mathf.Format(w, "F1") + ")";
-        }
     }
 
     /// <summary>An RGBA colour with components in 0..1.</summary>
@@ -459,7 +392,7 @@ namespace UnityEngine
         public float r;
         public float g;
         public float b;
-        public float a;
+        internal float a;
 
         public Color(float r, float g, float b, float a)
         {
@@ -487,18 +420,13 @@ namespace UnityEngine
         public bool Equals(Color other) { return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a); }
         public override bool Equals(object other) { return other is Color c && Equals(c); }
         public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-
-        public override string ToString()
-        {
-            return "RGBA(" + Mathf.Format(r, "F3") + ", " + Mathf.Format(g, "F3") + ", " + Mathf.Format(b, "F3") + ", " + Mathf.Format(a, "F3") + ")";
-        }
     }
 
     /// <summary>A rectangle from its corner (x, y) and its size.</summary>
     public struct Rect
     {
-        public float x;
-        public float y;
+        internal float x;
+        internal float y;
         public float width;
         public float height;
 
@@ -509,53 +437,30 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-
-        public override string ToString()
-        {
-            return "(x:" + Mathf.Format(x, "F2") + ", y:" + Mathf.Format(y, "F2") + ", width:" + Mathf.Format(width, "F2") + ", height:" + Mathf.Format(height, "F2") + ")";
-        }
     }
 
-    /// <summary>An axis-aligned box from its centre and full size.</summary>
+    /// <summary>An axis-aligned box, kept as its lowest and highest corners.</summary>
     public struct Bounds
     {
-        public Vector3 center;
-        private Vector3 m_Extents;
+        readonly Vector3 low, high;
 
+        /// <summary>The box of the given full size around the centre.</summary>
         public Bounds(Vector3 center, Vector3 size)
         {
-            this.center = center;
-            m_Extents = size * 0.5f;
+            Vector3 half = size * 0.5f;
+            low = center - half;
+            high = center + half;
         }
 
-        public Vector3 size
-        {
-            get { return m_Extents * 2f; }
-            set { m_Extents = value * 0.5f; }
-        }
-
-        /// <summary>Half the size.</summary>
-        public Vector3 extents
-        {
-            get { return m_Extents; }
-            set { m_Extents = value; }
-        }
-
-        public Vector3 min { get { return center - m_Extents; } }
-        public Vector3 max { get { return center + m_Extents; } }
+        internal Vector3 Middle { get { return (low + high) * 0.5f; } }
+        internal Vector3 HalfSize { get { return (high - low) * 0.5f; } }
 
         /// <summary>True when the point is inside the box or on its faces.</summary>
         public bool Contains(Vector3 point)
         {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public override string ToString()
-        {
-            return "Center: " + center + ", Extents: " + m_Extents;
+            return low.x <= point.x && point.x <= high.x
+                && low.y <= point.y && point.y <= high.y
+                && low.z <= point.z && point.z <= high.z;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type type;
+        internal readonly Type type;
         public RequireComponent(Type type) { this.type = type; }
     }
     [AttributeUsage(AttributeTargets.Method)]
@@ -35,7 +35,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
 
@@ -142,7 +141,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -155,13 +153,11 @@ namespace UnityEngine
 
         public Transform transform { get { return mTransform; } }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return activeSelfFlag; } }
+        internal bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
         {
             get { return !destroyed && activeSelfFlag && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
-
         internal void SetActiveQuiet(bool value) { activeSelfFlag = value; }
 
         public void SetActive(bool value)
@@ -258,19 +254,17 @@ namespace UnityEngine
             destroyed = true;
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in Components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
-        public void SendMessage(string methodName, object value)
+        /// <summary>Calls the named method, when it has one, on each MonoBehaviour of the object.</summary>
+        internal void SendMessage(string methodName, object value)
         {
             foreach (Component c in Components.ToArray())
                 if (c is MonoBehaviour mb) PlayerLoop.Invoke(mb, methodName, value);
@@ -286,10 +280,8 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-        public bool CompareTag(string t) { return owner.tag == t; }
+        internal bool CompareTag(string t) { return owner.tag == t; }
 
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -319,7 +311,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -349,13 +340,12 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
     public class MonoBehaviour : Behaviour
     {

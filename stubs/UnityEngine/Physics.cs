@@ -7,7 +7,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    /// <summary>How a force is applied; src/ pushes its bodies with accelerations only.</summary>
+    public enum ForceMode { Acceleration }
 
     /// <summary>
     /// A body moved by Physics.Step: velocity integration, gravity, forces, MovePosition at the next
@@ -16,7 +17,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1f;
-        public bool useGravity = true;
         public bool isKinematic;
         public Vector3 centerOfMass = Vector3.zero;
         [NonSerialized] Vector3 mVelocity, mAngularVelocity, force, torque;
@@ -27,7 +27,7 @@ namespace UnityEngine
         [NonSerialized] internal float low, high, shift;
         [NonSerialized] internal int stamp;
 
-        public Rigidbody() { Physics.Bodies.Add(this); }
+        internal Rigidbody() { Physics.Bodies.Add(this); }
 
         public Vector3 velocity
         {
@@ -42,27 +42,20 @@ namespace UnityEngine
             set { mAngularVelocity = value; sleeping = false; }
         }
 
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+        /// <summary>An acceleration (whatever the mass) for the next physics step.</summary>
+        public void AddForce(Vector3 f, ForceMode mode)
         {
             sleeping = false;
             pushed = true;
-            float m = mass > 0 ? mass : 1f;
-            if (mode == ForceMode.Force) force += f / m;
-            else if (mode == ForceMode.Acceleration) force += f;
-            else if (mode == ForceMode.Impulse) mVelocity += f / m;
-            else mVelocity += f;
+            force += f;
         }
 
-        /// <summary>Torque about world axes; the mass stands in for the inertia.</summary>
-        public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force)
+        /// <summary>An angular acceleration about world axes (whatever the mass) for the next physics step.</summary>
+        public void AddTorque(Vector3 t, ForceMode mode)
         {
             sleeping = false;
             pushed = true;
-            float m = mass > 0 ? mass : 1f;
-            if (mode == ForceMode.Force) torque += t / m;
-            else if (mode == ForceMode.Acceleration) torque += t;
-            else if (mode == ForceMode.Impulse) mAngularVelocity += t / m;
-            else mAngularVelocity += t;
+            torque += t;
         }
 
         /// <summary>The body is put at the position at the next physics step, unless its transform was
@@ -91,7 +84,8 @@ namespace UnityEngine
         {
             if (hasMove)
             {
-                if (transform.position == moveFrom) transform.position = movePosition;
+                // Still where it was when MovePosition was called, give or take rounding.
+                if ((transform.position - moveFrom).sqrMagnitude < 1e-8f) transform.position = movePosition;
                 hasMove = false;
             }
             if (isKinematic || sleeping)
@@ -99,7 +93,7 @@ namespace UnityEngine
                 force = torque = Vector3.zero;
                 return;
             }
-            mVelocity += (force + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            mVelocity += (force + Physics.gravity) * dt;
             mAngularVelocity += torque * dt;
             force = torque = Vector3.zero;
             transform.position += mVelocity * dt;
@@ -108,7 +102,7 @@ namespace UnityEngine
             if (angle > 1e-7f)
             {
                 Vector3 axis = turn / angle * MathF.Sin(angle / 2);
-                transform.rotation = new Quaternion(axis.x, axis.y, axis.z, MathF.Cos(angle / 2)) * transform.rotation;
+                transform.rotation = Quaternion.Compose(new Quaternion(axis.x, axis.y, axis.z, MathF.Cos(angle / 2)), transform.rotation);
             }
         }
 
@@ -129,11 +123,11 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool isTrigger;
-        public bool enabled { get; set; } = true;
+        internal bool enabled { get; set; } = true;
         [NonSerialized] internal readonly int order = ++count;
         static int count;
 
-        public Collider() { Physics.Colliders.Add(this); }
+        internal Collider() { Physics.Colliders.Add(this); }
 
         /// <summary>The Rigidbody on this object or its nearest parent that has one.</summary>
         public Rigidbody attachedRigidbody
@@ -146,15 +140,6 @@ namespace UnityEngine
                     if (body != null) return body;
                 }
                 return null;
-            }
-        }
-
-        public Bounds bounds
-        {
-            get
-            {
-                World(out Vector3 center, out Vector3 extents, out _, out _);
-                return new Bounds(center, extents * 2);
             }
         }
 
@@ -171,7 +156,7 @@ namespace UnityEngine
             {
                 p = t.localPosition + t.localRotation * Vector3.Scale(t.localScale, p);
                 scale = Vector3.Scale(t.localScale, scale);
-                rotation = t.localRotation * rotation;
+                rotation = Quaternion.Compose(t.localRotation, rotation);
                 if (body == null)
                 {
                     List<Component> list = t.gameObject.Components;
@@ -191,7 +176,7 @@ namespace UnityEngine
     /// <summary>A sphere of radius times the largest world scale.</summary>
     public class SphereCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
+        internal Vector3 center = Vector3.zero;
         public float radius = 0.5f;
 
         internal override Vector3 LocalCenter { get { return center; } }
@@ -206,7 +191,7 @@ namespace UnityEngine
     /// <summary>A box of size times the world scale, tested as the axis-aligned box around it.</summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
+        internal Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
 
         internal override Vector3 LocalCenter { get { return center; } }
@@ -255,11 +240,6 @@ namespace UnityEngine
                 return;
             }
             ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
-        }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-        {
-            return layer1 >= 0 && layer1 < 32 && layer2 >= 0 && layer2 < 32 && ignored[layer1, layer2];
         }
 
         internal static void Step(float dt)

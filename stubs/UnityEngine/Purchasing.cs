@@ -1,22 +1,22 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a store that knows the products it is given and
 // answers unpaid. Initialize answers at once; a purchase fails as cancelled by the player; a restore
-// answers true with nothing restored. Only a test's own StandInStore.AnswerPaid = true makes a
-// purchase go through. Written from what src/PurchaseManager.cs calls.
+// answers true with nothing restored; no purchase goes through. Written from what
+// src/PurchaseManager.cs calls.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ProductUnavailable, PaymentDeclined, UserCancelled, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum ProductType { NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { ProductUnavailable, UserCancelled }
+    /// <summary>The stand-in store never fails to start, so it names no reason.</summary>
+    public enum InitializationFailureReason { }
 
     public class ProductDefinition
     {
         public string id { get; private set; }
-        public ProductType type { get; private set; }
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        internal ProductDefinition(string id) { this.id = id; }
     }
 
     public class Product
@@ -25,10 +25,11 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition) { this.definition = definition; }
     }
 
+    /// <summary>A purchase that went through; the stand-in store never makes one.</summary>
     public class PurchaseEventArgs
     {
-        public Product purchasedProduct { get; private set; }
-        internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
+        public Product purchasedProduct { get; }
+        PurchaseEventArgs() { }
     }
 
     public interface IPurchasingModule { }
@@ -48,7 +49,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -89,15 +90,9 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>
-    /// The store the stand-in answers with. It answers unpaid unless a test sets AnswerPaid; no start,
-    /// setting or environment variable sets it.
-    /// </summary>
-    public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
+    /// <summary>The store the stand-in answers with: every purchase is left unpaid.</summary>
+    class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
     {
-        /// <summary>Set only by a test: purchases then go through ProcessPurchase.</summary>
-        public static bool AnswerPaid;
-
         readonly IStoreListener listener;
         readonly Dictionary<string, Product> products = new Dictionary<string, Product>();
 
@@ -113,11 +108,6 @@ namespace UnityEngine.Purchasing
             {
                 Debug.Log("store: purchase " + productId + " failed: no such product");
                 listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
-            }
-            else if (AnswerPaid)
-            {
-                Debug.Log("store: purchase " + productId + " paid");
-                listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
             else
             {

@@ -14,11 +14,11 @@ namespace UnityEngine
     {
         static readonly List<Camera> cameras = new List<Camera>();
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
+        internal float nearClipPlane = 0.3f;
 
-        public Camera() { cameras.Add(this); }
+        internal Camera() { cameras.Add(this); }
 
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        float aspect { get { return (float)Screen.width / Screen.height; } }
 
         /// <summary>The first active, enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -41,7 +41,7 @@ namespace UnityEngine
         float HalfHeight(float depth) { return depth * MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2); }
 
         /// <summary>0..1 across the view from its bottom-left corner; z is the depth.</summary>
-        public Vector3 WorldToViewportPoint(Vector3 position)
+        Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 p = Local(position);
             float depth = Math.Abs(p.z) < 1e-6f ? 1e-6f : p.z;
@@ -59,8 +59,8 @@ namespace UnityEngine
         /// <summary>True when the sphere round the box is at least partly in view.</summary>
         internal bool Sees(Bounds box)
         {
-            Vector3 p = Local(box.center);
-            float radius = box.extents.magnitude;
+            Vector3 p = Local(box.Middle);
+            float radius = box.HalfSize.magnitude;
             if (p.z + radius < nearClipPlane) return false;
             float h = HalfHeight(Math.Max(p.z, nearClipPlane));
             return Math.Abs(p.x) <= h * aspect + radius && Math.Abs(p.y) <= h + radius;
@@ -74,12 +74,12 @@ namespace UnityEngine
     public class Renderer : Component
     {
         static readonly List<Renderer> renderers = new List<Renderer>();
-        public bool enabled { get; set; } = true;
+        internal bool enabled { get; set; } = true;
         [NonSerialized] bool visible;
 
-        public Renderer() { renderers.Add(this); }
+        internal Renderer() { renderers.Add(this); }
 
-        public bool isVisible { get { return visible; } }
+        internal bool isVisible { get { return visible; } }
 
         internal Bounds bounds { get { return new Bounds(transform.position, Collider.Abs(transform.lossyScale)); } }
 

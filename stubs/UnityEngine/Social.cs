@@ -1,6 +1,7 @@
 // Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms): Game Center is
-// never signed in; sign-in and reports answer false, the screens it would open are printed on the
-// player log, and a leaderboard loads nothing. Written from what src/ calls.
+// never signed in; sign-in answers false on the next frame, reports answer false at once, the
+// screens it would open are printed on the player log, and a leaderboard loads nothing. Written
+// from what src/ calls.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -64,7 +65,7 @@ namespace UnityEngine.SocialPlatforms
     public interface IAchievement { }
     public interface IAchievementDescription { }
 
-    /// <summary>The player, never signed in: Authenticate answers false.</summary>
+    /// <summary>The player, never signed in: Authenticate answers false on the next frame.</summary>
     class StandInLocalUser : ILocalUser
     {
         public string userName { get { return ""; } }
@@ -75,8 +76,11 @@ namespace UnityEngine.SocialPlatforms
 
         public void Authenticate(Action<bool> callback)
         {
-            Debug.Log("social: sign-in refused (stand-in)");
-            if (callback != null) callback(false);
+            PlayerLoop.Later(() =>
+            {
+                Debug.Log("social: sign-in refused (stand-in)");
+                if (callback != null) callback(false);
+            });
         }
     }
 

@@ -44,8 +44,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == mParent) return;
@@ -84,23 +82,17 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return mParent == null ? localRotation : mParent.rotation * localRotation; }
-            set { localRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
+            get { return mParent == null ? localRotation : Quaternion.Compose(mParent.rotation, localRotation); }
+            set { localRotation = mParent == null ? value : Quaternion.Compose(Quaternion.Inverse(mParent.rotation), value); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
+        /// <summary>Sets the local rotation from angles in degrees; src/ never reads them back.</summary>
         public Vector3 localEulerAngles
         {
-            get { return localRotation.eulerAngles; }
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); }
         }
@@ -122,8 +114,7 @@ namespace UnityEngine
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
         }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 dir = worldPosition - position;
@@ -148,14 +139,15 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetSiblingIndex(int index)
+        void SetSiblingIndex(int index)
         {
             List<Transform> list = mParent == null ? PlayerLoop.Roots : mParent.Children;
             list.Remove(this);
             list.Insert(System.Math.Clamp(index, 0, list.Count), this);
         }
 
-        public IEnumerator GetEnumerator() { return new List<Transform>(Children).GetEnumerator(); }
+        /// <summary>The children as they are now, so that the loop may move or destroy them.</summary>
+        IEnumerator IEnumerable.GetEnumerator() { return new List<Transform>(Children).GetEnumerator(); }
     }
 }
 

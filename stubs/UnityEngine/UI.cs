@@ -47,22 +47,18 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        public class ButtonClickedEvent : UnityEvent { }
-
         // Listeners added at run time are not copied by Instantiate.
-        [field: NonSerialized] public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        [field: NonSerialized] public UnityEvent onClick { get; set; } = new UnityEvent();
     }
 
-    /// <summary>A value kept between minValue and maxValue (0 and 1 unless set).</summary>
+    /// <summary>A value kept between 0 and 1.</summary>
     public class Slider : MonoBehaviour
     {
-        public float minValue = 0f;
-        public float maxValue = 1f;
         float mValue;
         public float value
         {
             get { return mValue; }
-            set { mValue = value < minValue ? minValue : value > maxValue ? maxValue : value; }
+            set { mValue = Mathf.Clamp01(value); }
         }
     }
 
@@ -73,7 +69,7 @@ namespace UnityEngine.UI
         [field: NonSerialized] public UnityEvent<string> onValueChanged { get; set; } = new UnityEvent<string>();
         [field: NonSerialized] public UnityEvent<string> onEndEdit { get; set; } = new UnityEvent<string>();
 
-        public string text
+        internal string text
         {
             get { return mText; }
             set
