@@ -22,8 +22,7 @@ public class PlayRulesTests : EngineTest
     static void WithTable(string table, string[] prefabs, Action check)
     {
         var registered = (IDictionary)typeof(Resources).GetField("assets", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        // Text assets come from files, so the stand-in's constructor is not public: the table is made into one through it.
-        var text = (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { table }, null);
+        var text = new TextAsset(table);
         Resources.Register("Text/CarsFile", text);
         foreach (string path in prefabs) Resources.Register(path, Root(path.Split('/')[1]));
         tableInstance.SetValue(null, null);
