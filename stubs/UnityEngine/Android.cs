@@ -55,12 +55,10 @@ namespace UnityEngine
                     Debug.Log("android: toast " + args[0]);
                     break;
                 case "ShowInterstitialAd":
-                    Debug.Log("android: ShowInterstitialAd (" + (AdClicked ? "clicked" : "closed without a click") + ")");
-                    Answer("OnInterstitialAdClick", AdClicked ? "1" : "0");
+                    ShowAd(methodName, "OnInterstitialAdClick");
                     break;
                 case "ShowVideoAd":
-                    Debug.Log("android: ShowVideoAd (" + (AdClicked ? "clicked" : "closed without a click") + ")");
-                    Answer("OnVideoAdCallBack", AdClicked ? "1" : "0");
+                    ShowAd(methodName, "OnVideoAdCallBack");
                     break;
                 case "AppQuit":
                     Debug.Log("android: AppQuit");
@@ -72,8 +70,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The player taps each ad shown when the setting GAME_AD_CLICK is 1.</summary>
-        static bool AdClicked { get { return System.Environment.GetEnvironmentVariable("GAME_AD_CLICK") == "1"; } }
+        /// <summary>An ad the player taps when the setting GAME_AD_CLICK is 1, else closes without a click.</summary>
+        static void ShowAd(string methodName, string answer)
+        {
+            bool clicked = System.Environment.GetEnvironmentVariable("GAME_AD_CLICK") == "1";
+            Debug.Log("android: " + methodName + (clicked ? " (clicked)" : " (closed without a click)"));
+            Answer(answer, clicked ? "1" : "0");
+        }
 
         /// <summary>The device answers the game as Unity's native side does: SendMessage to the AndroidSDK object.</summary>
         static void Answer(string methodName, string value)
