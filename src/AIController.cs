@@ -71,12 +71,14 @@ class AIController : MonoBehaviour, IController
                 if (target == null || !target.gameObject.activeInHierarchy)
                 {
                     runAway = null;
+                    target = null;
 
                     // Target ends as the last hole in the list that is no bigger than this one,
-                    // not the nearest. Runaway ends as the nearest bigger hole.
+                    // not the nearest. Runaway ends as the nearest bigger hole. Eaten holes stay
+                    // in the list, switched off, and are passed over.
                     foreach (var item in GameMain.Instance.allHoles)
                     {
-                        if (item != AIHole)
+                        if (item != AIHole && item.gameObject.activeInHierarchy)
                         {
                             if (item.Size <= AIHole.Size)
                             {

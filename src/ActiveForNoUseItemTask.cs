@@ -13,7 +13,7 @@ public class ActiveForNoUseItemTask : ActiveTask
 
     /// <summary>
     /// Time counts only until the first item is picked up. After that the count stays where it is
-    /// for the life of this task object.
+    /// until ClearZero starts the task again.
     /// </summary>
     public override void OnActiveTime(float delayTime)
     {
@@ -30,6 +30,11 @@ public class ActiveForNoUseItemTask : ActiveTask
     public override void OnGetAItem()
     {
         isGoNext = false;
+    }
+    public override void ClearZero()
+    {
+        base.ClearZero();
+        isGoNext = true;
     }
 
 }

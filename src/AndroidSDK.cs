@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 [RequireComponent(typeof(ZYTools))]
@@ -177,8 +178,8 @@ public class AndroidSDK : MonoBehaviour
         if (pause)
         {
            
-            // TimeSpan.Minutes is only the 0..59 component. A 75-minute session adds 15, not 75.
-            RunTime += (System.DateTime.Now - start).Minutes;
+            // Whole minutes of this foreground period: a 75-minute session adds 75.
+            RunTime += (int)(System.DateTime.Now - start).TotalMinutes;
             SetTiming(timing);
         }
         else
@@ -195,7 +196,7 @@ public class AndroidSDK : MonoBehaviour
 
     void OnApplicationQuit()
     {
-        RunTime += (DateTime.Now - start).Minutes;
+        RunTime += (int)(DateTime.Now - start).TotalMinutes;
 
         SetTiming(timing);
     }
@@ -289,6 +290,11 @@ public class AndroidSDK : MonoBehaviour
 
 
         }
+        else if (interstitialAdByCallBack != null)
+        {
+            // No ad is shown while the switch is off, so the caller is told at once.
+            interstitialAdByCallBack(false);
+        }
 
     }
 
@@ -300,9 +306,8 @@ public class AndroidSDK : MonoBehaviour
 
             if (videoAdByCallBack != null)
             {
-                // A null argument keeps the previous callback. This field is shared with
-                // interstitials, so the last registrant wins.
-                onAdByCallBack = videoAdByCallBack;
+                // A null argument keeps the previous callback.
+                onVideoAdCallBack = videoAdByCallBack;
             }
 
             
@@ -319,8 +324,6 @@ public class AndroidSDK : MonoBehaviour
                 }
                 else
                 {
-                   // This reports to onVideoAdCallBack, not onAdByCallBack, which is the field
-                   // filled above.
                    OnVideoAdCallBack("0");
                 }
             }
@@ -447,14 +450,13 @@ public class AndroidSDK : MonoBehaviour
     }
 
     /// <summary>
-    /// IsRated is set only when a rate callback is waiting. A rate event with no registered
-    /// callback is not recorded.
+    /// Records the rating, and tells the waiting rate callback, if any.
     /// </summary>
     public void RateSuccess()
     {
+        IsRated = true;
         if (onRateSuccess != null)
         {
-            IsRated = true;
 
             onRateSuccess(true);
             onRateSuccess = null;
@@ -462,9 +464,9 @@ public class AndroidSDK : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns only the component of the span in the requested unit, not the total. For a span of 1
-    /// day 2 hours 15 minutes, minutes gives 15 and days gives 1. The order of the two dates does
-    /// not matter because Duration() makes the span non-negative.
+    /// Returns the whole span in the requested unit. For a span of 1 day 2 hours 15 minutes,
+    /// minutes gives 1575 and days gives 1. The order of the two dates does not matter because
+    /// Duration() makes the span non-negative.
     /// </summary>
     int TDOA(DateTime starttime, DateTime endtime, _time time)
     {
@@ -478,10 +480,10 @@ public class AndroidSDK : MonoBehaviour
         System.TimeSpan ts = startime.Subtract(endtim).Duration();
         switch (time)
         {
-            case _time.days: return ts.Days;
-            case _time.housrs: return ts.Hours;
-            case _time.minutes: return ts.Minutes;
-            case _time.seconds: return ts.Seconds;
+            case _time.days: return (int)ts.TotalDays;
+            case _time.housrs: return (int)ts.TotalHours;
+            case _time.minutes: return (int)ts.TotalMinutes;
+            case _time.seconds: return (int)ts.TotalSeconds;
         }
 
         return -1;
@@ -498,8 +500,6 @@ public class AndroidSDK : MonoBehaviour
     {
         if (!IsRated)
         {
-            // Because TDOA returns only the minutes component, this value stays in 0..59 and
-            // resets every hour. With TIME_INTERVAL above 59 the check below can never pass.
             int timedifference = TDOA(Convert.ToDateTime(FirstStartTime), System.DateTime.Now, _time.minutes);
 
             // int.Parse throws on a non-numeric remote value, which would abort the rate check.
@@ -891,8 +891,8 @@ public class AndroidSDK : MonoBehaviour
 
 
     /// <summary>
-    /// int.Parse and float.Parse throw on malformed remote values. Because they use the device
-    /// culture, "1.5" can fail in comma-decimal locales. A throw stops the remaining assignments.
+    /// int.Parse and float.Parse throw on malformed remote values. A throw stops the remaining
+    /// assignments. Decimals are read with a dot, whatever the device's culture.
     /// </summary>
     void ZYSDKCALLBACK()
     {
@@ -955,58 +955,58 @@ public class AndroidSDK : MonoBehaviour
 
         if (Instance.zyTools.GetParamOf("AIholeMinSize") != string.Empty)
         {
-            GameDefine.AIholeMinSize =float.Parse( Instance.zyTools.GetParamOf("AIholeMinSize"));
+            GameDefine.AIholeMinSize =float.Parse(Instance.zyTools.GetParamOf("AIholeMinSize"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("AIholeMinSizeMultiple") != string.Empty)
         {
-            GameDefine.AIholeMinSizeMultiple = float.Parse(Instance.zyTools.GetParamOf("AIholeMinSizeMultiple"));
+            GameDefine.AIholeMinSizeMultiple = float.Parse(Instance.zyTools.GetParamOf("AIholeMinSizeMultiple"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("AIholeMaxSize") != string.Empty)
         {
-            GameDefine.AIholeMaxSize = float.Parse(Instance.zyTools.GetParamOf("AIholeMaxSize"));
+            GameDefine.AIholeMaxSize = float.Parse(Instance.zyTools.GetParamOf("AIholeMaxSize"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("AIholeMaxSizeMultiple") != string.Empty)
         {
-            GameDefine.AIholeMaxSizeMultiple = float.Parse(Instance.zyTools.GetParamOf("AIholeMaxSizeMultiple"));
+            GameDefine.AIholeMaxSizeMultiple = float.Parse(Instance.zyTools.GetParamOf("AIholeMaxSizeMultiple"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("HoleGrowRate") != string.Empty)
         {
-            GameDefine.HoleGrowRate = float.Parse(Instance.zyTools.GetParamOf("HoleGrowRate"));
+            GameDefine.HoleGrowRate = float.Parse(Instance.zyTools.GetParamOf("HoleGrowRate"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("HoleSpeedRate") != string.Empty)
         {
-            GameDefine.HoleSpeedRate = float.Parse(Instance.zyTools.GetParamOf("HoleSpeedRate"));
+            GameDefine.HoleSpeedRate = float.Parse(Instance.zyTools.GetParamOf("HoleSpeedRate"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("PlayerTime") != string.Empty)
         {
-            GameDefine.PlayerTime = float.Parse(Instance.zyTools.GetParamOf("PlayerTime"));
+            GameDefine.PlayerTime = float.Parse(Instance.zyTools.GetParamOf("PlayerTime"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("Score_Best") != string.Empty)
         {
-            GameDefine.Score_Best = float.Parse(Instance.zyTools.GetParamOf("Score_Best"));
+            GameDefine.Score_Best = float.Parse(Instance.zyTools.GetParamOf("Score_Best"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("Score_Rate") != string.Empty)
         {
-            GameDefine.Score_Rate = float.Parse(Instance.zyTools.GetParamOf("Score_Rate"));
+            GameDefine.Score_Rate = float.Parse(Instance.zyTools.GetParamOf("Score_Rate"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("PlayerRadius") != string.Empty)
         {
-            GameDefine.PlayerRadius = float.Parse(Instance.zyTools.GetParamOf("PlayerRadius"));
+            GameDefine.PlayerRadius = float.Parse(Instance.zyTools.GetParamOf("PlayerRadius"), CultureInfo.InvariantCulture);
         }
 
 
         if (Instance.zyTools.GetParamOf("RebornTime") != string.Empty)
         {
-            GameDefine.RebornTime = float.Parse(Instance.zyTools.GetParamOf("RebornTime"));
+            GameDefine.RebornTime = float.Parse(Instance.zyTools.GetParamOf("RebornTime"), CultureInfo.InvariantCulture);
         }
 
 
@@ -1017,77 +1017,77 @@ public class AndroidSDK : MonoBehaviour
 
         if (Instance.zyTools.GetParamOf("Countdown") != string.Empty)
         {
-            GameDefine.REBORN_TIME = float.Parse(Instance.zyTools.GetParamOf("Countdown"));
+            GameDefine.REBORN_TIME = float.Parse(Instance.zyTools.GetParamOf("Countdown"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R1_size") != string.Empty)
         {
-            GameDefine.R1_size = float.Parse(Instance.zyTools.GetParamOf("R1_size"));
+            GameDefine.R1_size = float.Parse(Instance.zyTools.GetParamOf("R1_size"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R1_radius") != string.Empty)
         {
-            GameDefine.R1_radius = float.Parse(Instance.zyTools.GetParamOf("R1_radius"));
+            GameDefine.R1_radius = float.Parse(Instance.zyTools.GetParamOf("R1_radius"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R2_size") != string.Empty)
         {
-            GameDefine.R2_size = float.Parse(Instance.zyTools.GetParamOf("R2_size"));
+            GameDefine.R2_size = float.Parse(Instance.zyTools.GetParamOf("R2_size"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R2_radius") != string.Empty)
         {
-            GameDefine.R2_radius = float.Parse(Instance.zyTools.GetParamOf("R2_radius"));
+            GameDefine.R2_radius = float.Parse(Instance.zyTools.GetParamOf("R2_radius"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R3_size") != string.Empty)
         {
-            GameDefine.R3_size = float.Parse(Instance.zyTools.GetParamOf("R3_size"));
+            GameDefine.R3_size = float.Parse(Instance.zyTools.GetParamOf("R3_size"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R3_radius") != string.Empty)
         {
-            GameDefine.R3_radius = float.Parse(Instance.zyTools.GetParamOf("R3_radius"));
+            GameDefine.R3_radius = float.Parse(Instance.zyTools.GetParamOf("R3_radius"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R4_size") != string.Empty)
         {
-            GameDefine.R4_size = float.Parse(Instance.zyTools.GetParamOf("R4_size"));
+            GameDefine.R4_size = float.Parse(Instance.zyTools.GetParamOf("R4_size"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R4_radius") != string.Empty)
         {
-            GameDefine.R4_radius = float.Parse(Instance.zyTools.GetParamOf("R4_radius"));
+            GameDefine.R4_radius = float.Parse(Instance.zyTools.GetParamOf("R4_radius"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R5_size") != string.Empty)
         {
-            GameDefine.R5_size = float.Parse(Instance.zyTools.GetParamOf("R5_size"));
+            GameDefine.R5_size = float.Parse(Instance.zyTools.GetParamOf("R5_size"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R5_radius") != string.Empty)
         {
-            GameDefine.R5_radius = float.Parse(Instance.zyTools.GetParamOf("R5_radius"));
+            GameDefine.R5_radius = float.Parse(Instance.zyTools.GetParamOf("R5_radius"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R6_size") != string.Empty)
         {
-            GameDefine.R6_size = float.Parse(Instance.zyTools.GetParamOf("R6_size"));
+            GameDefine.R6_size = float.Parse(Instance.zyTools.GetParamOf("R6_size"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R6_radius") != string.Empty)
         {
-            GameDefine.R6_radius = float.Parse(Instance.zyTools.GetParamOf("R6_radius"));
+            GameDefine.R6_radius = float.Parse(Instance.zyTools.GetParamOf("R6_radius"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R7_size") != string.Empty)
         {
-            GameDefine.R7_size = float.Parse(Instance.zyTools.GetParamOf("R7_size"));
+            GameDefine.R7_size = float.Parse(Instance.zyTools.GetParamOf("R7_size"), CultureInfo.InvariantCulture);
         }
 
         if (Instance.zyTools.GetParamOf("R7_radius") != string.Empty)
         {
-            GameDefine.R7_radius = float.Parse(Instance.zyTools.GetParamOf("R7_radius"));
+            GameDefine.R7_radius = float.Parse(Instance.zyTools.GetParamOf("R7_radius"), CultureInfo.InvariantCulture);
         }
     }
 }

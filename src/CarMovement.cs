@@ -337,7 +337,7 @@ class CarMovement : ASimulationMovement
     internal override void UpdateTurn(float deltaTime)
     {
         var velocityRate = VelocityRate;
-        Rigidbody.AddTorque((GetTurnAccelerate()) * deltaTime, ForceMode.Acceleration);
+        Rigidbody.AddTorque(GetTurnAccelerate(), ForceMode.Acceleration);
     }
 
     internal override void UpdateVelocity(float deltaTime)

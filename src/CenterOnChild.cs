@@ -81,11 +81,11 @@ public class CenterOnChild : MonoBehaviour, IEndDragHandler, IDragHandler
     private void LateUpdate()
     {
 
-        // Runs once after JumpToIndex or re-enable and places the content instantly at jumpTo.
-        // jumpTo must then be a valid child index.
+        // Runs once after JumpToIndex or re-enable and places the content instantly at jumpTo,
+        // when a jump has been asked for.
         if (!haveReset)
         {
-            if (nearest != jumpTo || jumpTo!=FindPos())
+            if (jumpTo >= 0 && (nearest != jumpTo || jumpTo!=FindPos()))
             {
                 to = ScrollRect.viewport.InverseTransformPoint(this.transform.position) - ScrollRect.content.GetChild(jumpTo).localPosition;
                 to = new Vector3(to.x, 0, 0);
@@ -102,7 +102,7 @@ public class CenterOnChild : MonoBehaviour, IEndDragHandler, IDragHandler
             if (time > 0)//时间还没到
             {
                 float totalTime = Vector3.Distance(from, to) / correctSpeed;
-                ScrollRect.content.localPosition = Vector3.Lerp(from, to, time / totalTime);//插值之后给content
+                ScrollRect.content.localPosition = Vector3.Lerp(from, to, 1 - time / totalTime);//插值之后给content
                 time -= Time.deltaTime;//时间减去deltaTime
                 if (time <= 0)//到时间
                 {

@@ -67,6 +67,7 @@ public class GALRALOR_Share : MonoBehaviour
         {
         // Waits for the end of the frame so ReadPixels copies a fully rendered frame.
         yield return new WaitForEndOfFrame();
+        Texture2D shot = screenshot;
         string ssname = "lastss.png";
         string sspath = Path.Combine(Application.temporaryCachePath, ssname);
         // The old file is removed first, so the file on disk always comes from this capture.
@@ -86,14 +87,15 @@ public class GALRALOR_Share : MonoBehaviour
             }
         else
             {
-            // Without a shot, the configured fallback texture is written out instead.
-            screenshot = noShootShare;
+            // Without a shot, the configured fallback texture is written out instead; the capture
+            // buffer is kept for later shots.
+            shot = noShootShare;
             }
 
-        screenshot.Apply();
+        shot.Apply();
         //保存截图为图片
         yield return 0;
-        var bytes = screenshot.EncodeToPNG();
+        var bytes = shot.EncodeToPNG();
         File.WriteAllBytes(sspath, bytes);
         imageUrl = sspath;
         yield return 0;

@@ -114,8 +114,11 @@ public class GameCenterManager
             {
             rank = obj.localUserScore.rank;
             localScore = obj.localUserScore.value;
-            // The first entry of the loaded scores is taken as the leaderboard's top score.
-            maxScore = obj.scores[0].value;
+            // The first entry of the loaded scores, if any, is taken as the leaderboard's top score.
+            if (obj.scores.Length > 0)
+                {
+                maxScore = obj.scores[0].value;
+                }
             }
         }
 
@@ -204,6 +207,11 @@ public class GameCenterManager
     void HandleProgressReported(bool success)
         {
         Debug.Log("*** HandleProgressReported: success = " + success);
+        // ReportProgress takes no callback, so there may be no one to tell.
+        if (upLoadEventCallBack == null)
+            {
+            return;
+            }
         if (success)
             {
             upLoadEventCallBack(true);

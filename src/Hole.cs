@@ -151,6 +151,7 @@ class Hole : AFood
                         {
                             UI_GamePlay.instance.AddTip(eater.Name.text, eatenName.text);
                         }
+                        break; // swallowed once, by one eater
 
                     }
                     else if (radiusDifference < 0)  //清理大体积Hole
@@ -209,10 +210,10 @@ class Hole : AFood
     protected override void OnSizeChange(float change)
     {
         toRadius = NextRadius();
-        // When the radius shrinks, the visual snaps down at once. The magnitude of the uniform
-        // scale is √3·r, so the snap happens only when the target falls below that.
-        if (toRadius < transform.GetChild(0).localScale.magnitude)
+        // When the radius shrinks, the radius and the visual snap down at once.
+        if (toRadius < radius)
         {
+            radius = toRadius;
             transform.GetChild(0).localScale = Vector3.one * toRadius;
         }
     }

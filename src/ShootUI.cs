@@ -16,9 +16,9 @@ public class ShootUI : MonoBehaviour
         #region 文字阴影适配
         Shadow[] shadows = GetComponentsInChildren<Shadow>(true);
         Outline[] outlines = GetComponentsInChildren<Outline>(true);
-        // Text effect offsets are chosen by device name: 5 on iPhone, 2 on iPad. Other devices
+        // Text effect offsets are chosen by device model: 5 on iPhone, 2 on iPad. Other devices
         // keep the prefab values.
-        if (SystemInfo.deviceName.Contains("iPhone"))
+        if (SystemInfo.deviceModel.Contains("iPhone"))
         {
             foreach (var item in shadows)
             {
@@ -31,7 +31,7 @@ public class ShootUI : MonoBehaviour
 
             }
         }
-        else if (SystemInfo.deviceName.Contains("iPad"))
+        else if (SystemInfo.deviceModel.Contains("iPad"))
         {
             foreach (var item in shadows)
             {

@@ -152,13 +152,13 @@ class UIManager : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Scales text shadow and outline offsets by device name; other devices keep the prefab values.
+	/// Scales text shadow and outline offsets by device model; other devices keep the prefab values.
 	/// </summary>
 	void TextFit(AUIBase ui)
 	{
 		Shadow[] shadows = ui.GetComponentsInChildren<Shadow> (true);
 		Outline[] outlines = ui.GetComponentsInChildren<Outline> (true);
-		if(SystemInfo.deviceName.Contains("iPhone"))
+		if(SystemInfo.deviceModel.Contains("iPhone"))
 		{
 			foreach(Shadow shadow in shadows){
 				shadow.effectDistance = new Vector2 (0 , -5);
@@ -167,7 +167,7 @@ class UIManager : MonoBehaviour{
 			foreach(Outline outline in outlines){
 				outline.effectDistance = new Vector2 (5 , 0);
 			}
-		}else if(SystemInfo.deviceName.Contains("iPad"))
+		}else if(SystemInfo.deviceModel.Contains("iPad"))
 		{
 			foreach(Shadow shadow in shadows){
 				shadow.effectDistance = new Vector2 (0 , -2);

@@ -80,14 +80,15 @@ class UI_GameEnd : AUIBase
             transform.Find("Time").gameObject.SetActive(false);
             transform.Find ("Faild").gameObject.SetActive (true);
             //计算怪物积分
-            List<AIHole> enemys = GameMain.Instance.enemys;
+            // Rivals in order of size, so each name keeps its own score after the sort below.
+            List<AIHole> enemys = new List<AIHole>(GameMain.Instance.enemys);
+            enemys.Sort((a, b) => a.Size.CompareTo(b.Size));
             List<int> scores = new List<int>();
             for (int i = 0; i < enemys.Count; i++)
             {
                 scores.Add(Mathf.RoundToInt(enemys[i].GetComponent<AIHole>().Size));
             }
-            // Sorted ascending and matched to enemies by index, so a name and its score need not
-            // belong to the same rival.
+            // Sorted ascending and matched to enemies by index.
             scores.Sort();
             for (int i = 0; i < enemys.Count; i++)
             {
@@ -136,6 +137,7 @@ class UI_GameEnd : AUIBase
         GameSave.Instance.CurrentScoreShow -= ShowCurrentScore;
         GameSave.Instance.BestScoreShow -= ShowBestScore;
         ReStart.onClick.RemoveAllListeners();
+        video.onClick.RemoveAllListeners();
         goNext = null;
     }
 

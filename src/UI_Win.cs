@@ -66,8 +66,10 @@ class UI_Win : AUIBase {
 		
 		GameDefine.HideBanner ();
 	}
-	public void Init(GameEvent gameEvent)
+	public void Init(GameEvent gameEvent, GameEvent goLobby, GameEvent goRestart)
 	{
+		GoLobby = goLobby;
+		GoRestart = goRestart;
 		// ResetPause is chained ahead of the caller's handler, so unpausing always runs when
 		// AUIBase.Close fires onClose.
 		onClose = new GameEvent (ResetPause);
@@ -97,9 +99,10 @@ class UI_Win : AUIBase {
     {
         Debug.Log("重新开始");
         // Close runs only when a handler is set, so with none the screen stays open and paused.
+        // Closing then only unpauses: the next level belongs to Continue.
         if (GoRestart != null)
         {
-
+            onClose = new GameEvent(ResetPause);
             GoRestart();
             Close();
         }
@@ -110,6 +113,7 @@ class UI_Win : AUIBase {
         Debug.Log("返回主界面");
         if (GoLobby != null)
         {
+            onClose = new GameEvent(ResetPause);
             GoLobby();
             Close();
         }
@@ -127,7 +131,7 @@ class UI_Win : AUIBase {
 
     void StarRate()
     {
-        GameCenterManager.Instance.ShowLeaderboardUI();
+        AndroidSDK.Instance.Rate(null, true);
     }
 
     void ResetPause()

@@ -125,14 +125,14 @@ public class PlayJobs
     public void P7_P9_PlayerSwallowsAis_AndEachArrowKeepsToItsOwnAi()
     {
         var run = new Run("PlayerRadius=10", "AIholeMinSize=20", "AIholeMaxSize=30");
-        string[] screens = run.Play(Start + "wait 25.5;screen;press 540 900;move 545 1200;wait 1;screen;wait 2.5;screen;wait 0.5;screen;release")
+        string[] screens = run.Play(Start + "wait 27;screen;press 540 900;move 545 1200;wait 1;screen;move 640 600;wait 2;screen;wait 0.5;screen;release")
             .Split("visible Main Camera/Flash");
         Assert.Equal(4, Run.Lines(screens[1], "visible Managers/EnemyManager/").Count);
         Assert.Empty(Run.Lines(screens[1], "image MarkerCanvas/")); // every AI on screen: no arrow
         Assert.StartsWith(" 成功吞噬了", Run.Text(screens[2], "Canvas/UI_GamePlay/Kill"));
         var before = Run.Lines(screens[3], "image MarkerCanvas/");
         var after = Run.Lines(screens[4], "image MarkerCanvas/");
-        Assert.Equal(new[] { "0", "3" }, after.ConvertAll(line => line.Split('/', ' ')[2]));
+        Assert.Equal(new[] { "0", "1", "3" }, after.ConvertAll(line => line.Split('/', ' ')[2])); // AI 2 swallowed
         for (int i = 0; i < after.Count; i++)
         {
             Assert.NotEqual(before[i], after[i]); // each arrow follows its AI
@@ -160,6 +160,16 @@ public class EndJobs
         Assert.Equal("Level 2", Run.Text(screen, "Canvas/UI_GamePlay/Tips/Text").Split('\n')[0]);
         Assert.StartsWith("04:", times[times.Count - 1].Groups[1].Value);
         Assert.Contains("Save_LV\t2", File.ReadAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt")));
+
+        run = new Run("Score_Best=0.001", "Score_Rate=0"); // Restart, then Home, from the win screen
+        screen = run.Play(Start + EatFood + "wait 5;click Canvas/UI_Win/RestartBtn;wait 2;screen;" + EatFood + "wait 5;click Canvas/UI_Win/ReturnBtn;wait 1;screen");
+        string restarted = screen.Substring(0, screen.IndexOf("UI_GameStart"));
+        Assert.DoesNotContain("UI_Win", restarted);
+        Assert.Equal("Level 1", Run.Text(restarted, "Canvas/UI_GamePlay/Tips/Text").Split('\n')[0]);
+        Assert.Equal("02:57:99", Run.Text(restarted, "Canvas/UI_GamePlay/GameInfo/GameTime")); // running again
+        Assert.Contains("State_Game 状态切换至 StateMachines.Application.State_Lobby", run.Log);
+        Assert.DoesNotContain("UI_Win", screen.Substring(screen.IndexOf("UI_GameStart")));
+        Assert.DoesNotContain("Save_LV", File.ReadAllText(Path.Combine(run.DataDir, "PlayerPrefs.txt")));
     }
 
     [Fact]
@@ -214,6 +224,8 @@ public class EndJobs
         screen = run.Play(Start + "wait 1;screen");
         Assert.Contains("在线参数错误", run.Log);
         Assert.Equal("180s", Run.Text(screen, "Canvas/UI_GamePlay/Tips/Text").Split('\n')[1]);
+        screen = new Run("PlayerTime=60.5") { Lang = "de_DE.UTF-8" }.Play(Start + "wait 1;screen"); // a comma-decimal device
+        Assert.Equal("60,5s", Run.Text(screen, "Canvas/UI_GamePlay/Tips/Text").Split('\n')[1]);
     }
 
     [Fact]

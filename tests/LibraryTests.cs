@@ -51,7 +51,7 @@ public class LibraryTests : EngineTest
     }
 
     [Fact]
-    public void ActiveForNoUseItemTask_StopsCountingAtTheFirstItem()
+    public void ActiveForNoUseItemTask_StopsCountingAtTheFirstItem_UntilTheRoundStartsAgain()
     {
         var task = new ActiveForNoUseItemTask();
         task.SetTask("", "", 100);
@@ -60,9 +60,8 @@ public class LibraryTests : EngineTest
         task.OnActiveTime(50);
         Assert.Equal((30f, 0.3f), (task.currentCount, Best));
         task.ClearZero();
-        task.OnActiveTime(10); // stopped for the life of the task
-        Assert.Equal(0f, task.currentCount);
-        Assert.False(task.IsFinshed());
+        task.OnActiveTime(10); // a new round counts again
+        Assert.Equal(10f, task.currentCount);
     }
 
     [Fact]
@@ -196,8 +195,9 @@ public class LibraryTests : EngineTest
         Set(center, "correctSpeed", 1000f);
         var ended = new List<int>();
         center.onDragEnd = ended.Add;
-        center.JumpToIndex(2);
         view.SetActive(true);
+        Assert.Equal(0, Count(Log(PlayerLoop.Frame), "exception")); // no jump asked for yet
+        center.JumpToIndex(2);
         PlayerLoop.Frame();
         Assert.Equal(-400f, scroll.content.localPosition.x); // item 2 under the centre
 
@@ -366,6 +366,7 @@ public class LibraryTests : EngineTest
         });
         Assert.Equal(new[] { false }, reported); // the stand-in player is never signed in
         Assert.Equal(0, Count(log, "social: report"));
+        Call(center, "HandleProgressReported", true); // the platform answers a progress report: no one to tell
     }
 
     [Fact]
@@ -451,7 +452,7 @@ public class LibraryTests : EngineTest
         AndroidSDK sdk = Sdk();
         int Dialogs(Action rate) { return Count(Log(rate), "rate dialog"); }
         Assert.Equal(0, Dialogs(() => sdk.Rate(null, false))); // first started just now
-        PlayerPrefs.SetString("FirstStartTime", DateTime.Now.AddMinutes(-40).ToString());
+        PlayerPrefs.SetString("FirstStartTime", DateTime.Now.AddMinutes(-130).ToString()); // 2 h 10 min: past the 30 min
         Assert.Equal(3, Dialogs(() => { for (int i = 0; i < 4; i++) sdk.Rate(null, false); }));
         var rated = new List<bool>();
         Assert.Equal(1, Dialogs(() => sdk.Rate(rated.Add, true))); // asked for: no limits
@@ -459,6 +460,27 @@ public class LibraryTests : EngineTest
         Assert.Equal(new[] { true }, rated);
         AndroidSDK next = Sdk(); // a new session keeps the rating
         Assert.Equal(0, Dialogs(() => next.Rate(null, false)));
+    }
+
+    [Fact]
+    public void AndroidSdk_AdsNotShown_AnswerTheirOwnCallerAtOnce()
+    {
+        AndroidSDK sdk = Sdk();
+        string interstitial = AndroidSDK.INTERSTITIAL, video = AndroidSDK.VIDEO;
+        var answers = new List<string>();
+        try
+        {
+            AndroidSDK.INTERSTITIAL = "0"; // switched off
+            sdk.CAll_ShowInterstitialAd(shown => answers.Add("interstitial " + shown));
+            AndroidSDK.VIDEO = "1"; // switched on, no video loaded
+            sdk.CAll_ShowVideoAd(shown => answers.Add("video " + shown));
+            Assert.Equal(new[] { "interstitial False", "video False" }, answers);
+        }
+        finally
+        {
+            AndroidSDK.INTERSTITIAL = interstitial;
+            AndroidSDK.VIDEO = video;
+        }
     }
 
     [Fact]
@@ -487,13 +509,13 @@ public class LibraryTests : EngineTest
     }
 
     [Fact]
-    public void AndroidSdk_TDOA_GivesOnlyThatUnitsPartOfTheSpan_InEitherOrder()
+    public void AndroidSdk_TDOA_GivesTheWholeSpanInThatUnit_InEitherOrder()
     {
         AndroidSDK sdk = Sdk();
         DateTime start = new DateTime(2024, 5, 1, 8, 0, 0), end = start + new TimeSpan(1, 2, 15, 30);
         int Part(DateTime a, DateTime b, AndroidSDK._time unit) { return (int)Call(sdk, "TDOA", a, b, unit); }
-        Assert.Equal(new[] { 1, 2, 15, 30 }, Enum.GetValues<AndroidSDK._time>().Select(u => Part(start, end, u)));
-        Assert.Equal(15, Part(end, start, AndroidSDK._time.minutes));
+        Assert.Equal(new[] { 1, 26, 1575, 94530 }, Enum.GetValues<AndroidSDK._time>().Select(u => Part(start, end, u)));
+        Assert.Equal(1575, Part(end, start, AndroidSDK._time.minutes));
     }
 
     [Fact]

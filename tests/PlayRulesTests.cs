@@ -284,7 +284,7 @@ public class PlayRulesTests : EngineTest
         PlayerLoop.Frame();
         Assert.True(Vector3.Angle(control.dir, Vector3.back) < 0.1f, "fleeing: " + control.dir);
 
-        last.transform.position = new Vector3(-20, 0, 0); // eaten and out of reach: food instead
+        near.gameObject.SetActive(false); // both smaller holes eaten within reach: food instead
         last.gameObject.SetActive(false);
         PlayerLoop.Frames(0.6f);
         Assert.IsType<Food>(control.target);
@@ -465,11 +465,56 @@ public class PlayRulesTests : EngineTest
             play.UpdateState(0.5f);
             Assert.False((bool)Get(Assert.IsType<State_GameResult>(machine.Next), "timeOut"));
             Assert.Equal(29.5f, GameSave.Instance.Save_Time); // kept for the revive
-            play.ExitState();
+
+            int over = 0;
+            machine.onStateOver = () => over++;
+            Call(play, "GoLobby"); // the lobby button leaves through ExitState too
+            Delegate shows = (Delegate)Get(GameSave.Instance, "CurrentScoreShow");
+            Assert.Equal(1, over);
+            Assert.DoesNotContain(shows.GetInvocationList(), d => d.Target == ui || d.Target == machine.rule);
         }
         finally
         {
             // What outlives the scene's objects: the loaded table and the handlers on GameSave.
+            tableInstance.SetValue(null, null);
+            foreach (FieldInfo f in typeof(GameSave).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(GameSave.Instance, null);
+        }
+    }
+
+    [Fact]
+    public void GameEnd_ListsEachRivalWithItsOwnScore_AndShowsOneAdAClickHoweverOftenItOpened()
+    {
+        Scene.Build();
+        string interstitial = AndroidSDK.INTERSTITIAL;
+        try
+        {
+            PlayerLoop.Frames(3); // loaded; the lobby has built level 1
+            var sizes = new Dictionary<string, int>();
+            int size = 40;
+            foreach (AIHole rival in GameMain.Instance.enemys)
+            {
+                rival.Size = size; // largest first
+                sizes[rival.GetName().text] = size;
+                size -= 10;
+            }
+            ((PlayerHole)GameMain.Instance.Player).gameFailed = true;
+            var end = (UI_GameEnd)UIManager.Instance.GetUI("UI_GameEnd");
+            end.Init(null, 12);
+            end.UIGameEndExit();
+            end.Init(null, 12); // shown a second time
+            var rows = end.transform.Find("Rivals").Cast<Transform>().Where(row => row.gameObject.activeSelf).ToList();
+            Assert.Equal(sizes.Count, rows.Count);
+            foreach (Transform row in rows)
+                Assert.Equal(sizes[row.Find("Name").GetComponent<Text>().text] * 2 + GameSave.Instance.CurrentScore + "", row.Find("Score").GetComponent<Text>().text);
+
+            AndroidSDK.INTERSTITIAL = "1";
+            Assert.Equal(1, Count(Log(() => Command("click Canvas/UI_GameEnd/Video")), "ShowInterstitialAd"));
+            end.UIGameEndExit();
+        }
+        finally
+        {
+            AndroidSDK.INTERSTITIAL = interstitial;
             tableInstance.SetValue(null, null);
             foreach (FieldInfo f in typeof(GameSave).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
                 if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(GameSave.Instance, null);

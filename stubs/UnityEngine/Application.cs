@@ -62,7 +62,7 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceName { get { return "Stand-in device"; } }
+        public static string deviceModel { get { return "Stand-in device"; } }
     }
 
     public static class Debug

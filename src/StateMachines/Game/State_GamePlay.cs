@@ -55,7 +55,7 @@ namespace StateMachines.Game
             ui = (UI_GamePlay)UIManager.Instance.GetUI("UI_GamePlay");
             ui.gameObject.SetActive(false);
             var winUI = (UI_Win)UIManager.Instance.GetUI("UI_Win", true);
-            winUI.Init(NextLevel);
+            winUI.Init(NextLevel, GoLobby, GoRestart);
 
         }
 
@@ -100,9 +100,9 @@ namespace StateMachines.Game
         }
         void GoLobby()
         {
-            // Calls the game machine's callback directly. Unlike StateOver, this leaves
-            // onStateOver set, and this state's ExitState is not run here.
-            stateMachine.onStateOver();
+            // ExitState is called by hand because StateOver does not call it.
+            ExitState();
+            stateMachine.StateOver();
         }
         public override void ExitState()
         {

@@ -17,6 +17,7 @@ namespace StateMachines.Lobby
         }
         public override void ExitState()
         {
+            Camera.main.transform.GetChild(1).gameObject.SetActive(true);
         }
 
         public override IState NextState
