@@ -34,6 +34,24 @@ public class PlayRulesTests : EngineTest
         }
     }
 
+    /// <summary>Runs the check in the start's scene once loaded, with level 1 built; what outlives the scene's objects is cleared after.</summary>
+    static void InScene(Action check)
+    {
+        Scene.Build();
+        try
+        {
+            PlayerLoop.Frames(3);
+            check();
+        }
+        finally
+        {
+            // The loaded table and the handlers on GameSave.
+            tableInstance.SetValue(null, null);
+            foreach (FieldInfo f in typeof(GameSave).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(GameSave.Instance, null);
+        }
+    }
+
     [Fact]
     public void TableManager_SkipsCommentAndBlankLines_AndKeepsTheFirstRowOfARepeatedId()
     {
@@ -435,10 +453,8 @@ public class PlayRulesTests : EngineTest
     [Fact]
     public void GamePlay_CountsDownUntilWon_AddsNinetySecondsALevel_AndLeavesOnTimeOutOrFailure()
     {
-        Scene.Build();
-        try
+        InScene(() =>
         {
-            PlayerLoop.Frames(3); // loaded; the lobby has built level 1
             Machine machine = Machine.New();
             machine.rule = new GameRule();
             var play = new State_GamePlay();
@@ -472,24 +488,15 @@ public class PlayRulesTests : EngineTest
             Delegate shows = (Delegate)Get(GameSave.Instance, "CurrentScoreShow");
             Assert.Equal(1, over);
             Assert.DoesNotContain(shows.GetInvocationList(), d => d.Target == ui || d.Target == machine.rule);
-        }
-        finally
-        {
-            // What outlives the scene's objects: the loaded table and the handlers on GameSave.
-            tableInstance.SetValue(null, null);
-            foreach (FieldInfo f in typeof(GameSave).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(GameSave.Instance, null);
-        }
+        });
     }
 
     [Fact]
     public void GameEnd_ListsEachRivalWithItsOwnScore_AndShowsOneAdAClickHoweverOftenItOpened()
     {
-        Scene.Build();
         string interstitial = AndroidSDK.INTERSTITIAL;
-        try
+        InScene(() =>
         {
-            PlayerLoop.Frames(3); // loaded; the lobby has built level 1
             var sizes = new Dictionary<string, int>();
             int size = 40;
             foreach (AIHole rival in GameMain.Instance.enemys)
@@ -509,16 +516,16 @@ public class PlayRulesTests : EngineTest
                 Assert.Equal(sizes[row.Find("Name").GetComponent<Text>().text] * 2 + GameSave.Instance.CurrentScore + "", row.Find("Score").GetComponent<Text>().text);
 
             AndroidSDK.INTERSTITIAL = "1";
-            Assert.Equal(1, Count(Log(() => Command("click Canvas/UI_GameEnd/Video")), "ShowInterstitialAd"));
+            try
+            {
+                Assert.Equal(1, Count(Log(() => Command("click Canvas/UI_GameEnd/Video")), "ShowInterstitialAd"));
+            }
+            finally
+            {
+                AndroidSDK.INTERSTITIAL = interstitial;
+            }
             end.UIGameEndExit();
-        }
-        finally
-        {
-            AndroidSDK.INTERSTITIAL = interstitial;
-            tableInstance.SetValue(null, null);
-            foreach (FieldInfo f in typeof(GameSave).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(GameSave.Instance, null);
-        }
+        });
     }
 
     [Fact]
