@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules under the start, play and level-end jobs (issues 3, 4 and 5).</summary>
+/// <summary>The rules under the start, play and level-end jobs.</summary>
 [Collection("Engine")]
 public class PlayRulesTests : EngineTest
 {

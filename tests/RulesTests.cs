@@ -5,7 +5,7 @@ using StateMachines;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on (issue 2): GameSave, StateMachine.ChangeState, EntityManager.</summary>
+/// <summary>The rules the jobs rest on: GameSave, StateMachine.ChangeState, EntityManager.</summary>
 [Collection("Engine")]
 public class RulesTests : EngineTest
 {
