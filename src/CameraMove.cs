@@ -48,36 +48,36 @@ public class CameraMove : MonoBehaviour
        
             if (GameMain.Instance.Player != null)
             {
-            // Growth factor: tt = (Radius / 72) ^ HoleGrowRate, so 0 at radius 0 and 1 at radius
+            // Growth factor: growth = (Radius / 72) ^ HoleGrowRate, so 0 at radius 0 and 1 at radius
             // 72. For example, radius 36 with rate 2 gives 0.25. The Lerps clamp, so radii above
             // 72 stay at the max values.
-            float tt =  GameMain.Instance.Player.Radius / 72f;
+            float growth =  GameMain.Instance.Player.Radius / 72f;
 
 
-            tt = Mathf.Pow(tt, GameDefine.HoleGrowRate);
+            growth = Mathf.Pow(growth, GameDefine.HoleGrowRate);
             // 得到视距系数（实际大小视距的比值）
-            float num = GameMain.Instance.Player.transform.GetChild(0).localScale.magnitude 
+            float viewFactor = GameMain.Instance.Player.transform.GetChild(0).localScale.magnitude 
                 / Mathf.Tan(Mathf.Deg2Rad * camera.fieldOfView * 0.5f);
 
-            float AIm_distance = Mathf.Lerp(distance, distanceMax, tt);
-            float AIm_angle = Mathf.Lerp(angle, angleMax, tt);
-            Vector3 aim = GameMain.Instance.Player.transform.position + Quaternion.Euler(AIm_angle, 0, 0) * Vector3.back * AIm_distance;
+            float aimDistance = Mathf.Lerp(distance, distanceMax, growth);
+            float aimAngle = Mathf.Lerp(angle, angleMax, growth);
+            Vector3 aim = GameMain.Instance.Player.transform.position + Quaternion.Euler(aimAngle, 0, 0) * Vector3.back * aimDistance;
 
 
             // The step per frame scales with distance and size, so the camera keeps pace as the
             // hole grows.
-            float move = this.distance * num * Time.deltaTime;
+            float move = this.distance * viewFactor * Time.deltaTime;
             transform.position = Vector3.MoveTowards(transform.position, aim, move);
 
             transform.LookAt(GameMain.Instance.Player.transform);
 
             
-            float curveWorld = Mathf.Lerp(curvedWorld, curvedWorldMax, tt);
+            float curveWorld = Mathf.Lerp(curvedWorld, curvedWorldMax, growth);
             CurvedWorld_Controller._V_CW_Bend_X = curveWorld;
             CurvedWorld_Controller._V_CW_Bend_Z = curveWorld;
-            foreach (var height in GetComponentsInChildren<CurvedWorld_EagleEye>())
+            foreach (var eagleEye in GetComponentsInChildren<CurvedWorld_EagleEye>())
             {
-                height.fieldOfView = Mathf.Lerp(fov, fovMax, tt);
+                eagleEye.fieldOfView = Mathf.Lerp(fov, fovMax, growth);
             }
         }
 
@@ -85,7 +85,7 @@ public class CameraMove : MonoBehaviour
         {
             flashTime -= Time.deltaTime;
             // After Reset, the flash fades from white to transparent over one second.
-            flash.color = Color.Lerp(new Color(1, 1, 1, 0), Color.white, flashTime / 1);
+            flash.color = Color.Lerp(new Color(1, 1, 1, 0), Color.white, flashTime);
             if (flashTime <= 0)
             {
                 flash.color = new Color(1, 1, 1, 0);

@@ -13,7 +13,7 @@ public class EffectPosition : MonoBehaviour
     {
         // Mirrors the camera position through this object, so the effect faces away from the
         // camera.
-        var x = transform.position - (Camera.main.transform.position - transform.position);
-        transform.LookAt(x, Camera.main.transform.up);
+        var awayFromCamera = transform.position - (Camera.main.transform.position - transform.position);
+        transform.LookAt(awayFromCamera, Camera.main.transform.up);
     }
 }

@@ -6,16 +6,16 @@ public class EffectTimeTrigger : MonoBehaviour
 	public Event OnFinish;
 
 	public float timeLong = 1;
-    float time;
+    float startTime;
 	void OnEnable()
     {
-        time = Time.time;
+        startTime = Time.time;
 	}
 	
 	void Update()
     {
 		// Uses scaled Time.time. OnEnable restarts the timer, so a reactivated object runs again.
-		if (Time.time - time > timeLong)
+		if (Time.time - startTime > timeLong)
         {
             if (OnFinish != null)
             {

@@ -26,7 +26,7 @@ public class Joystick : MonoBehaviour,IController
         }
         set {
             range = value;
-            dragRing.GetComponent<RectTransform>().sizeDelta = Vector2.one * 1f * range;
+            dragRing.GetComponent<RectTransform>().sizeDelta = Vector2.one * range;
         }
     }
 
@@ -98,7 +98,6 @@ public class Joystick : MonoBehaviour,IController
 
         if (Input.GetKey(KeyCode.Mouse0) && UIManager.Instance.IsTouchOutUI())
         {
-            Vector3 startPos = new Vector3(Screen.width / 2, Screen.height / 2, 0);
             // The ring's current position is the origin, and it moves only on press-down.
             start_pos = dragRing.GetComponent<RectTransform>().position;
             dragRing.gameObject.SetActive(true);
@@ -161,14 +160,14 @@ public class Joystick : MonoBehaviour,IController
 
     float GetAngle(Vector3 start, Vector3 end)
     {
-        Vector3 v2 = end - start;
+        Vector3 offset = end - start;
         if (end.x < start.x)
         {
-            return 360 - Vector3.Angle(start, v2);
+            return 360 - Vector3.Angle(start, offset);
         }
         else
         {
-            return Vector3.Angle(start, v2);
+            return Vector3.Angle(start, offset);
         }
     }
 }

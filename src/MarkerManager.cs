@@ -27,13 +27,13 @@ public class MarkerManager : MonoBehaviour
             Destory(Marker[0]);
             Marker.RemoveAt(0);
         }
-		GameObject copyMarker;
-        GameObject Mark = Resources.Load<GameObject>("UI/Pointer");
-		if (Mark != null) {
+		GameObject marker;
+        GameObject markerPrefab = Resources.Load<GameObject>("UI/Pointer");
+		if (markerPrefab != null) {
 			for (int i = 0; i < enemys.Count; i++) {
-				copyMarker = Instantiate (Mark, transform);
-				copyMarker.name = enemys[i].name;
-				Marker.Add (copyMarker);
+				marker = Instantiate (markerPrefab, transform);
+				marker.name = enemys[i].name;
+				Marker.Add (marker);
 
 			}
 		}

@@ -11,8 +11,8 @@ public class PointerMove : MonoBehaviour
 	public GameObject obj;
 	public RectTransform Pointer;
 
-	float direction;
-	float direction_new;
+	float angle;
+	float angleFromHorizontal;
 
 	//宽和高
 	public float a = 300f;
@@ -30,7 +30,7 @@ public class PointerMove : MonoBehaviour
 		self = GameObject.Find("Main Camera").gameObject;
 	}
 
-	void Loadinformation()
+	void UpdatePointers()
 	{
 		
 		List<AIHole> enemys = GameMain.Instance.enemys;
@@ -45,55 +45,55 @@ public class PointerMove : MonoBehaviour
 	/// <summary>
 	/// 创建指示器
 	/// </summary>
-	/// <param name="obj"></param>
-	void MakerPointer(GameObject obj, RectTransform Pointer)
+	/// <param name="target"></param>
+	void MakerPointer(GameObject target, RectTransform pointer)
 	{
-		Vector3 dir = obj.transform.position - this.transform.position;
+		Vector3 dir = target.transform.position - this.transform.position;
 		dir.y = 0;
 		dir = dir.normalized;
 
 		// The dot product is clamped to the range -1 to 1 before Acos, since rounding can push it
 		// just outside and Acos would then return NaN.
-		direction = Vector3.Dot(dir , self.transform.forward);
+		angle = Vector3.Dot(dir , self.transform.forward);
 		Vector3 VectorRight = Vector3.Cross(dir, self.transform.forward);
 
-		if (direction > 1)
+		if (angle > 1)
 		{
-			direction = 1;
+			angle = 1;
 		}
-		if (direction < -1)
+		if (angle < -1)
 		{
-			direction = -1;
+			angle = -1;
 		}
-		direction = Mathf.Acos(direction) * Mathf.Rad2Deg;
+		angle = Mathf.Acos(angle) * Mathf.Rad2Deg;
 		// The cross product's Y value picks the side, giving the pointer its left or right sign.
-		Pointer.transform.rotation = Quaternion.Euler(new Vector3(0, 0, direction * (VectorRight.y > 0 ? 1 : -1)));
+		pointer.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle * (VectorRight.y > 0 ? 1 : -1)));
 
 		Vector3 LocalPosition = Vector3.zero;
 
-		if (direction == 0)
+		if (angle == 0)
 		{
 			LocalPosition = new Vector3(0, b, 0);
 		}
-		else if (direction == 180)
+		else if (angle == 180)
 		{
 			LocalPosition = new Vector3(0, -b, 0);
 		}
 		else
 		{
-			direction_new = 90 - direction;
+			angleFromHorizontal = 90 - angle;
 
-			// Tangent of the angle measured from the horizontal screen axis; the constant converts
-			// degrees to radians.
-			float res = Mathf.Tan(0.017453292f * direction_new);
+			// Tangent of the angle measured from the horizontal screen axis, converted from degrees
+			// to radians.
+			float slope = Mathf.Tan(Mathf.Deg2Rad * angleFromHorizontal);
 
 			switch (show_type)
 			{
 				case ImgShowType.椭圆:
-					// Point on the ellipse with half-axes a and b where the line of slope res
+					// Point on the ellipse with half-axes a and b where the line of that slope
 					// crosses it.
-					LocalPosition.x = a * b * Mathf.Sqrt(1 / (b * b + a * a * res * res));
-					LocalPosition.y = res * LocalPosition.x;
+					LocalPosition.x = a * b * Mathf.Sqrt(1 / (b * b + a * a * slope * slope));
+					LocalPosition.y = slope * LocalPosition.x;
 					LocalPosition.z = 0;
 					if (VectorRight.y > 0)
 					{
@@ -102,13 +102,13 @@ public class PointerMove : MonoBehaviour
 					break;
 				case ImgShowType.矩形:
 					// First tries the top or bottom edge; when that lands beyond the width, it
-					// uses the side edge at height a times res.
-					LocalPosition.x = b / res;
+					// uses the side edge at height a times slope.
+					LocalPosition.x = b / slope;
 					if (LocalPosition.x > -1 * a && LocalPosition.x < a)
 					{
 						LocalPosition.y = b;
 
-						if (direction > 90)
+						if (angle > 90)
 						{
 							LocalPosition.y = b * -1f;
 							LocalPosition.x = LocalPosition.x * -1f;
@@ -117,7 +117,7 @@ public class PointerMove : MonoBehaviour
 
 					else
 					{
-						LocalPosition.y = a * res;
+						LocalPosition.y = a * slope;
 
 						if (LocalPosition.y > -1 * b && LocalPosition.y < b)
 						{
@@ -133,7 +133,7 @@ public class PointerMove : MonoBehaviour
 					break;
 			}
 		}
-		Pointer.transform.localPosition = LocalPosition;
+		pointer.transform.localPosition = LocalPosition;
     }
     void Start()
     {
@@ -143,7 +143,7 @@ public class PointerMove : MonoBehaviour
     }
     void Update()
     {
-        Loadinformation();
+        UpdatePointers();
     }
 
 }

@@ -76,9 +76,9 @@ public class SoundManager : MonoBehaviour
         }
     }
     //背景音乐声音更改回调
-    void MusicCallBack(bool isbool)
+    void MusicCallBack(bool isOn)
     {
-        if (isbool)
+        if (isOn)
         {
             // The mixer takes decibels: 0 is full volume and -80 is treated as silence.
             mixer.SetFloat("MusicVolume", 0);
@@ -89,9 +89,9 @@ public class SoundManager : MonoBehaviour
         }
     }
     //音效声音更改回调
-    void VoiceCallBack(bool isbool)
+    void VoiceCallBack(bool isOn)
     {
-        if (isbool)
+        if (isOn)
         {
             mixer.SetFloat("SFXVolume", 0);
         }
@@ -103,10 +103,10 @@ public class SoundManager : MonoBehaviour
     /// <summary>
     /// 设置静音
     /// </summary>
-    /// <param name="isbool"></param>
-    public void Mute(bool isbool)
+    /// <param name="mute"></param>
+    public void Mute(bool mute)
     {
-        if (isbool)
+        if (mute)
         {
             mixer.SetFloat("MasterVolume", -80);
         }

@@ -20,10 +20,10 @@ public class TextScale : MonoBehaviour {
         //取摄像机和对象的相反位置并相减,得到一个角度
         // 让对象朝相反位置并垂直Y方向
       
-        Vector3 temp = Text.transform.position - (Camera.main.transform.position - Text.transform.position);
+        Vector3 awayFromCamera = Text.transform.position - (Camera.main.transform.position - Text.transform.position);
         // Mirrors the camera position through the text, so it faces away from the camera, upright
         // along the camera's up.
-        Text.GetComponent<RectTransform>().LookAt(temp, Camera.main.transform.up);
+        Text.GetComponent<RectTransform>().LookAt(awayFromCamera, Camera.main.transform.up);
 
     }
 }

@@ -60,7 +60,7 @@ class UI_GameEnd : AUIBase
     public void Init(GameEvent gameEvent ,float _useTime)
     {
 
-        GameObject.Find("Main Camera").gameObject.GetComponent <PointerMove> ().enabled = false;
+        GameObject.Find("Main Camera").GetComponent <PointerMove> ().enabled = false;
 
 
         GameDefine.HideBanner();
@@ -86,7 +86,7 @@ class UI_GameEnd : AUIBase
             List<int> scores = new List<int>();
             for (int i = 0; i < enemys.Count; i++)
             {
-                scores.Add(Mathf.RoundToInt(enemys[i].GetComponent<AIHole>().Size));
+                scores.Add(Mathf.RoundToInt(enemys[i].Size));
             }
             // Sorted ascending and matched to enemies by index.
             scores.Sort();
@@ -160,15 +160,15 @@ class UI_GameEnd : AUIBase
     {
         bestScore.text = GameSave.Instance.BestScore.ToString();
         // Reports the best score to Game Center each time it is shown.
-        GameCenterManager.Instance.ReportScore(GameSave.Instance.BestScore , RePortCallBack);
+        GameCenterManager.Instance.ReportScore(GameSave.Instance.BestScore , ReportCallBack);
         Debug.Log("展示最高分");
     }
 
-    void RePortCallBack(bool result)
+    void ReportCallBack(bool result)
     {
 
     }
-    void ShowAdvertisement()
+    void ShowRate()
     {
         AndroidSDK.Instance.Rate(RateBack, false);
     }

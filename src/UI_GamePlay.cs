@@ -23,7 +23,7 @@ internal class UI_GamePlay : AUIBase {
     [SerializeField] Slider slider;
     float timeTips;
     float killTime = 3f;
-    float screFlowTime = 1.5f;
+    float scoreFlowTime = 1.5f;
     float runningTime;
     Button pauseBtn;
     [SerializeField] GameObject Xing;
@@ -60,8 +60,8 @@ internal class UI_GamePlay : AUIBase {
         AndroidSDK.Instance.CAll_ShowInterstitialAd(new AndroidSDKGameEvent<bool>(AdClick));
     }
 
-    private void AdClick(bool cuss) {
-        if (cuss) {
+    private void AdClick(bool success) {
+        if (success) {
             // A successful ad grants 60 more seconds to the countdown.
             timeCount += 60;
         } else {
@@ -109,7 +109,7 @@ internal class UI_GamePlay : AUIBase {
                 // Moves up and to the right at a rate scaled by screen width, so popups drift the
                 // same proportion of the screen on any resolution.
                 text.transform.position += (Vector3.up + Vector3.right * 2) * Screen.width * 0.25f * Time.deltaTime;
-                text.color = Color.Lerp(new Color(1, 1, 1, 0), Color.white, flowScores[text] / screFlowTime);
+                text.color = Color.Lerp(new Color(1, 1, 1, 0), Color.white, flowScores[text] / scoreFlowTime);
 
                 if (flowScores[text] <= 0) {
                     text.gameObject.SetActive(false);
@@ -119,9 +119,9 @@ internal class UI_GamePlay : AUIBase {
 
         if (KillText.gameObject.activeInHierarchy) {
             killTime -= Time.deltaTime;
-            // Fades from orange to transparent over screFlowTime; killTime starts at 3, so the
+            // Fades from orange to transparent over scoreFlowTime; killTime starts at 3, so the
             // colour stays clamped at full orange for the first 1.5 seconds.
-            KillText.color = Color.Lerp(new Color(1, 1, 1, 0), new Color(255f / 255, 127f / 255, 28f / 255, 1), killTime / screFlowTime);
+            KillText.color = Color.Lerp(new Color(1, 1, 1, 0), new Color(255f / 255, 127f / 255, 28f / 255, 1), killTime / scoreFlowTime);
 
             if (killTime <= 0) {
                 KillText.gameObject.SetActive(false);
@@ -139,25 +139,25 @@ internal class UI_GamePlay : AUIBase {
     }
 
     public void AddScore(int score, Vector3 worldPoint) {
-        Text pool = null;
+        Text popup = null;
         // Picks the first inactive popup; a new clone is made only when all are showing.
         foreach (Text text in new List<Text>(flowScores.Keys)) {
             if (!text.gameObject.activeInHierarchy) {
-                pool = text;
+                popup = text;
                 break;
             }
         }
-        if (pool == null) {
-            pool = GameObject.Instantiate(addScore.gameObject, transform).GetComponent<Text>();
+        if (popup == null) {
+            popup = GameObject.Instantiate(addScore.gameObject, transform).GetComponent<Text>();
 
-            flowScores.Add(pool, 0);
+            flowScores.Add(popup, 0);
         }
-        pool.gameObject.SetActive(true);
-        flowScores[pool] = screFlowTime;
+        popup.gameObject.SetActive(true);
+        flowScores[popup] = scoreFlowTime;
         // Last sibling draws on top of earlier popups.
-        pool.transform.SetAsLastSibling();
-        pool.transform.position = Camera.main.WorldToScreenPoint(worldPoint);
-        pool.text = "+" + score;
+        popup.transform.SetAsLastSibling();
+        popup.transform.position = Camera.main.WorldToScreenPoint(worldPoint);
+        popup.text = "+" + score;
     }
 
     public void AddTip(string killName, string deathName) {
@@ -167,8 +167,8 @@ internal class UI_GamePlay : AUIBase {
     }
 
     void OnUIPause() {
-        UI_Pause UI_pause = (UI_Pause)UIManager.Instance.GetUI("UI_Pause", true);
-        UI_pause.Init(GoLobby, GoRestart);
+        UI_Pause pauseUI = (UI_Pause)UIManager.Instance.GetUI("UI_Pause", true);
+        pauseUI.Init(GoLobby, GoRestart);
     }
 
     void RunningTime() {
@@ -185,8 +185,8 @@ internal class UI_GamePlay : AUIBase {
         int min = (int)(time / 60);
         int sec = (int)(time - min * 60);
         // Third field is hundredths of a second, not seconds; 75.437 shows as 01:15:43.
-        int Ms = (int)((time - min * 60 - sec) / 0.01f);
-        gameTime.text = String.Format("{0:D2}:{1:D2}:{2:D2}", min, sec, Ms);  // 时间
+        int hundredths = (int)((time - min * 60 - sec) / 0.01f);
+        gameTime.text = String.Format("{0:D2}:{1:D2}:{2:D2}", min, sec, hundredths);  // 时间
         gameTime.color = color;
     }
 

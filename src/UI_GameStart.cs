@@ -27,9 +27,9 @@ internal class UI_GameStart : AUIBase {
     }
 
     public void Init(GameEvent gonextstate) {
-       TextChuLi();
+       ShowSavedName();
         // Pointer movement on the main camera stays off while the menu is shown.
-        UnityEngine.GameObject.Find("Main Camera").gameObject.GetComponent<PointerMove>().enabled = false;
+        UnityEngine.GameObject.Find("Main Camera").GetComponent<PointerMove>().enabled = false;
         this.onGoNext = gonextstate;
         this.isUpdatingTask = false;
         this.taskChangeTime = 0;
@@ -84,7 +84,7 @@ internal class UI_GameStart : AUIBase {
         }
     }
 
-    void TextChuLi() {
+    void ShowSavedName() {
         deftext.text = GameSave.Instance.SaveName;
     }
 }

@@ -9,7 +9,7 @@ class UI_Win : AUIBase {
 	GameEvent GoRestart;
 
 	Text title;
-	Button restarBtn;
+	Button restartBtn;
 	Button returnBtn;
 	Button continueBtn;
 	Button rateBtn;
@@ -26,20 +26,20 @@ class UI_Win : AUIBase {
 
 	/// <summary>
 	/// Counts openings: even openings show an interstitial, odd ones the rate prompt, so first open
-	/// (i=1) rates and second (i=2) shows an ad.
+	/// (openCount=1) rates and second (openCount=2) shows an ad.
 	/// </summary>
-	int i;
+	int openCount;
 
 	void Awake(){
 		title = transform.Find ("Title").GetComponent<Text> ();
-		restarBtn = transform.Find ("RestartBtn").GetComponent<Button> ();
+		restartBtn = transform.Find ("RestartBtn").GetComponent<Button> ();
 		returnBtn = transform.Find ("ReturnBtn").GetComponent<Button> ();
 		continueBtn = transform.Find ("ContinueBtn").GetComponent<Button> ();
 		rateBtn = transform.Find ("RateBtn").GetComponent<Button> ();
 		rateText = transform.Find ("RateBtn/Text").GetComponent<Text> ();
 		
-		restarBtn.onClick.AddListener (RestartClick);
-		returnBtn.onClick.AddListener (GoMianClick);
+		restartBtn.onClick.AddListener (RestartClick);
+		returnBtn.onClick.AddListener (GoMainClick);
 		continueBtn.onClick.AddListener (ContinueClick);
 		rateBtn.onClick.AddListener (StarRate);
 	}
@@ -57,8 +57,8 @@ class UI_Win : AUIBase {
 		// first.
 		transform.GetComponent<TweenScale> ().ResetToBeginning();
 		transform.GetComponent<TweenScale> ().PlayForward();
-		i++;
-		if(i%2 ==0 ){
+		openCount++;
+		if(openCount%2 ==0 ){
 			GameDefine.ShowInterstitial ();
 		}else{
 			GameDefine.ResultRate ();
@@ -108,7 +108,7 @@ class UI_Win : AUIBase {
         }
     }
 
-    private void GoMianClick()
+    private void GoMainClick()
     {
         Debug.Log("返回主界面");
         if (GoLobby != null)
