@@ -43,7 +43,7 @@ public class AndroidSDK : MonoBehaviour
   
     [NonSerialized]
     public bool if_timing = false;
-    float nexttime = 0.0f;
+    float tickElapsed = 0.0f;
 
     [NonSerialized]
     public int starttime;
@@ -206,12 +206,12 @@ public class AndroidSDK : MonoBehaviour
     /// </summary>
     /// <param name="money"></param>
     /// <param name="verification"></param>
-    /// <param name="PayCallBack"></param>
-    public void Call_Pay(string money, string verification, AndroidSDKGameEvent<string> PayCallBack)
+    /// <param name="payCallBack"></param>
+    public void Call_Pay(string money, string verification, AndroidSDKGameEvent<string> payCallBack)
     {
-        if (PayCallBack != null)
+        if (payCallBack != null)
         {
-            PayEvent = PayCallBack;
+            PayEvent = payCallBack;
         }
       
 
@@ -470,14 +470,10 @@ public class AndroidSDK : MonoBehaviour
     /// </summary>
     int TDOA(DateTime starttime, DateTime endtime, _time time)
     {
-        DateTime dateTime = starttime;
+        System.TimeSpan startSpan = new System.TimeSpan(starttime.Ticks);
+        System.TimeSpan endSpan = new System.TimeSpan(endtime.Ticks);
 
-        DateTime endTime = endtime;
-
-        System.TimeSpan startime = new System.TimeSpan(dateTime.Ticks);
-        System.TimeSpan endtim = new System.TimeSpan(endTime.Ticks);
-
-        System.TimeSpan ts = startime.Subtract(endtim).Duration();
+        System.TimeSpan ts = startSpan.Subtract(endSpan).Duration();
         switch (time)
         {
             case _time.days: return (int)ts.TotalDays;
@@ -782,18 +778,18 @@ public class AndroidSDK : MonoBehaviour
     }
 
     /// <summary>
-    /// timing is split into a leading unit and a remainder of 60. A value of 125 shows "02:05". The
-    /// leading part is not capped at two digits.
+    /// timing, in seconds, shows as minutes and seconds. A value of 125 shows "02:05". The minutes
+    /// are not capped at two digits.
     /// </summary>
     public string ShowTime()
     {
-        int hour = timing / 60;
-        int second = timing % 60;
+        int minutes = timing / 60;
+        int seconds = timing % 60;
 
-        string str_hour =  hour >= 10 ? hour.ToString() : "0" + hour;
-        string str_second =  second >= 10 ? second.ToString() : "0" + second;
+        string str_minutes =  minutes >= 10 ? minutes.ToString() : "0" + minutes;
+        string str_seconds =  seconds >= 10 ? seconds.ToString() : "0" + seconds;
 
-        return str_hour + ":" + str_second;
+        return str_minutes + ":" + str_seconds;
     }
     
 
@@ -803,15 +799,14 @@ public class AndroidSDK : MonoBehaviour
     /// </summary>
     public bool JudgeTimeRange()
     {
-        int times = System.DateTime.Now.Hour;//小时
-        string timerange = TIME_RANGE;
+        int hour = System.DateTime.Now.Hour;//小时
         try
         {
-            string[] s2 = timerange.Split('|');
-            for (int i = 0; i < s2.Length; i++)
+            string[] ranges = TIME_RANGE.Split('|');
+            for (int i = 0; i < ranges.Length; i++)
             {
-                string[] s3 = s2[i].Split('-');
-                if (times - int.Parse(s3[0]) >= 0 && times - int.Parse(s3[1]) <= 0)
+                string[] bounds = ranges[i].Split('-');
+                if (hour - int.Parse(bounds[0]) >= 0 && hour - int.Parse(bounds[1]) <= 0)
                 {
                     return true;
 
@@ -838,16 +833,16 @@ public class AndroidSDK : MonoBehaviour
         {
             if (timing > 0)
             {
-                if (nexttime >= 1)
+                if (tickElapsed >= 1)
                 {
                     // The overflow beyond 1s is discarded, so each step takes slightly more than a
                     // second.
                     timing--;
-                    nexttime = 0;
+                    tickElapsed = 0;
                 }
                 else
                 {
-                    nexttime += Time.deltaTime;
+                    tickElapsed += Time.deltaTime;
                 }
             }
             else

@@ -36,7 +36,7 @@ public class ApplicationMain : MonoBehaviour
         }
     }
 
-    private void GameCenterSignBack(bool isbool)
+    private void GameCenterSignBack(bool success)
     {
        
     }

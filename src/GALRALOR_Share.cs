@@ -11,7 +11,7 @@ public class GALRALOR_Share : MonoBehaviour
     private static GALRALOR_Share _instance;
     GameEvent OkShareCallBack;
     GameEvent FailShareCallBack;
-    GameEvent ShotSuccessCallBAck;
+    GameEvent ShotSuccessCallBack;
     int capWidth;
     int capHeight;
     [SerializeField]
@@ -53,14 +53,14 @@ public class GALRALOR_Share : MonoBehaviour
         {
         OkShareCallBack = ok;
         FailShareCallBack = fail;
-        ShotSuccessCallBAck = shot;
+        ShotSuccessCallBack = shot;
         StartCoroutine(ScreenShot(true));
         }
     internal void StartShotScreen(GameEvent ok, GameEvent fail)
         {
         OkShareCallBack = ok;
         FailShareCallBack = fail;
-        ShotSuccessCallBAck = OnShareImage;
+        ShotSuccessCallBack = OnShareImage;
         StartCoroutine(ScreenShot(false));
         }
     IEnumerator ScreenShot(bool ishoot)
@@ -100,10 +100,10 @@ public class GALRALOR_Share : MonoBehaviour
         imageUrl = sspath;
         yield return 0;
         // The callback is cleared after one call, so a later capture does not fire it again.
-        if (ShotSuccessCallBAck != null)
+        if (ShotSuccessCallBack != null)
             {
-            ShotSuccessCallBAck.Invoke();
-            ShotSuccessCallBAck = null;
+            ShotSuccessCallBack.Invoke();
+            ShotSuccessCallBack = null;
             }
 
         }

@@ -26,7 +26,7 @@ public class GameCenterManager
     long maxScore;
     // 排名
     int rank;
-    private ILeaderboard obj = null;
+    private ILeaderboard leaderboard = null;
     GameCenterSign InitCallback;
     private GameCenterManager()
         {
@@ -92,9 +92,9 @@ public class GameCenterManager
                 }
             // Scores load only after successful authentication. Until a load succeeds, Rank,
             // LocalScore and MaxScore stay zero.
-            obj = Social.CreateLeaderboard();
-            obj.id = LeaderboardId;
-            obj.LoadScores(HandLoadleLeaderboard);
+            leaderboard = Social.CreateLeaderboard();
+            leaderboard.id = LeaderboardId;
+            leaderboard.LoadScores(HandleLeaderboardLoaded);
 
                }
         else
@@ -108,16 +108,16 @@ public class GameCenterManager
 
         }
     //将最佳分数加载到本地
-    public void HandLoadleLeaderboard(bool isbool)
+    public void HandleLeaderboardLoaded(bool loaded)
         {
-        if (isbool)
+        if (loaded)
             {
-            rank = obj.localUserScore.rank;
-            localScore = obj.localUserScore.value;
+            rank = leaderboard.localUserScore.rank;
+            localScore = leaderboard.localUserScore.value;
             // The first entry of the loaded scores, if any, is taken as the leaderboard's top score.
-            if (obj.scores.Length > 0)
+            if (leaderboard.scores.Length > 0)
                 {
-                maxScore = obj.scores[0].value;
+                maxScore = leaderboard.scores[0].value;
                 }
             }
         }
@@ -176,9 +176,9 @@ public class GameCenterManager
         
             uploadScoreCallback(true);
             //上传分数成功刷新排行榜;
-            obj = Social.CreateLeaderboard();
-            obj.id = LeaderboardId;
-            obj.LoadScores(HandLoadleLeaderboard);
+            leaderboard = Social.CreateLeaderboard();
+            leaderboard.id = LeaderboardId;
+            leaderboard.LoadScores(HandleLeaderboardLoaded);
 
                 }
         else

@@ -23,7 +23,7 @@ public class GameSave
     private int id;
 
     // 当前汽车身体颜色序号
-    private int boduColorIndex;
+    private int bodyColorIndex;
 
     // 当前汽车屋顶颜色序号
     private int roofColorIndex;
@@ -120,12 +120,12 @@ public class GameSave
     {
         get
         {
-            boduColorIndex = PlayerPrefs.GetInt("CurrentColorIndex", 0);
-            return boduColorIndex;
+            bodyColorIndex = PlayerPrefs.GetInt("CurrentColorIndex", 0);
+            return bodyColorIndex;
         }
         set
         {
-            boduColorIndex = value;
+            bodyColorIndex = value;
             PlayerPrefs.SetInt("CurrentColorIndex", value);
             PlayerPrefs.Save();
         }
@@ -472,12 +472,12 @@ public class GameSave
     {
         // Each car has its own key, its id plus "CarSkin", holding a JSON object with both color
         // indices.
-        string save = id.ToString() + "CarSkin";
+        string key = id.ToString() + "CarSkin";
         JsonData jd = new JsonData();
         jd["BodyColorIndex"] = bodyindex;
         jd["RoofColorIndex"] = roofindex;
 
-        PlayerPrefs.SetString(save, jd.ToJson());
+        PlayerPrefs.SetString(key, jd.ToJson());
         PlayerPrefs.Save();
     }
 
@@ -486,10 +486,10 @@ public class GameSave
     /// </summary>
     internal int GetBodyColor(int id)
     {
-         string save = id.ToString() + "CarSkin";
+         string key = id.ToString() + "CarSkin";
 
         // A missing key yields 0.
-        if (!PlayerPrefs.HasKey(save))
+        if (!PlayerPrefs.HasKey(key))
         {
             JsonData jd = new JsonData();
 
@@ -499,9 +499,7 @@ public class GameSave
         }
         else
         {
-            string jd = PlayerPrefs.GetString(save);
-
-            JsonData load = JsonMapper.ToObject(jd);
+            JsonData load = JsonMapper.ToObject(PlayerPrefs.GetString(key));
 
             // The stored JSON must hold an integer under this name, or the cast fails.
             return (int)load["BodyColorIndex"];
@@ -513,9 +511,9 @@ public class GameSave
     /// </summary>
     internal int GetRoofColor(int id)
     {
-        string save = id.ToString() + "CarSkin";
+        string key = id.ToString() + "CarSkin";
 
-        if (!PlayerPrefs.HasKey(save))
+        if (!PlayerPrefs.HasKey(key))
         {
             JsonData jd = new JsonData();
 
@@ -525,9 +523,7 @@ public class GameSave
         }
         else
         {
-            string jd = PlayerPrefs.GetString(save);
-
-            JsonData load = JsonMapper.ToObject(jd);
+            JsonData load = JsonMapper.ToObject(PlayerPrefs.GetString(key));
 
             return (int)load["RoofColorIndex"];
         }
