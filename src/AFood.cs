@@ -111,8 +111,7 @@ abstract class AFood : AEntity, IComparer<Hole>
     void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.green;
-        float radius = Radius;
-        Gizmos.DrawWireSphere(transform.TransformPoint(GetComponent<Rigidbody>().centerOfMass), radius);
+        Gizmos.DrawWireSphere(transform.TransformPoint(GetComponent<Rigidbody>().centerOfMass), Radius);
         Gizmos.color = Color.red;
         // Drawing the gizmo also writes the serialized centre of mass into the Rigidbody, so edits
         // show up in the editor.

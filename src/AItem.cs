@@ -13,8 +13,8 @@ abstract class AItem : AEntity
     /// <summary>
     /// 达到道具效果
     /// </summary>
-    /// <param name="player"></param>
-    internal abstract void ItemEffect(Hole player);
+    /// <param name="hole"></param>
+    internal abstract void ItemEffect(Hole hole);
 
     /// <summary>
     /// 重新激活
@@ -32,11 +32,11 @@ abstract class AItem : AEntity
     {
         // Only Hole colliders trigger items. The effect runs before the item is returned to its
         // pool.
-        Hole player = other.GetComponent<Hole>();
+        Hole hole = other.GetComponent<Hole>();
 
-        if (actived && player != null)
+        if (actived && hole != null)
         {
-            ItemEffect(player);
+            ItemEffect(hole);
             DestroyEntity();
         }
     }

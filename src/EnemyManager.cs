@@ -62,7 +62,7 @@ public class EnemyManager : MonoBehaviour
                         // 汽车模型上绑定全功能的AIcar类
                         AIHole aiHole = objHole.AddComponent<AIHole>();
 
-                        AIController controller = objHole.AddComponent<AIController>();
+                        objHole.AddComponent<AIController>();
 
                         objHole.SetActive(false);
 
@@ -134,8 +134,7 @@ public class EnemyManager : MonoBehaviour
     /// <param name="velocity">Velocity.</param>
     internal Hole Creat(int id, Vector3 position, Vector3 angles, Vector3 velocity)
     {
-        Hole holeCar = Creat(id, position, angles);
-        return holeCar;
+        return Creat(id, position, angles);
     }
 
     /// <summary>

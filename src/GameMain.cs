@@ -51,18 +51,17 @@ class GameMain : MonoBehaviour
     #region 变量
 
     /// <summary>
-    /// Sum of the AI sizes spawned this level. AllSocre adds it to the scene score.
+    /// Sum of the AI sizes spawned this level. AllScore adds it to the scene score.
     /// </summary>
     private float aiScore = 0;
-    public float AllSocre
+    public float AllScore
     {
         get
         {
-            float score = sceneManager.AllSocre + aiScore;
-            return score;
+            return sceneManager.AllScore + aiScore;
         }
     }
-    public float AISocre
+    public float HolesScore
     {
         get
         {
@@ -132,9 +131,9 @@ class GameMain : MonoBehaviour
         {
             // The AI sit evenly on a circle of radius CellSize. With 4 AI they spawn at 0, 90, 180
             // and 270 degrees.
-            Vector3 pAiMAx = Vector3.forward * sceneManager.CellSize;
+            Vector3 spawnOffset = Vector3.forward * sceneManager.CellSize;
             AIHole aiHole = (AIHole)EnemyManager.Instance.Creat(0,
-                Quaternion.Euler(0, 360f * i / aiCount, 0) * pAiMAx,
+                Quaternion.Euler(0, 360f * i / aiCount, 0) * spawnOffset,
                 Vector3.zero
                 );
             aiHole.GetComponentInChildren<VisibleOrInvisible>().enabled = true;
@@ -165,7 +164,7 @@ class GameMain : MonoBehaviour
         }
         Player.Movement.controller = Joystick.Instance;
         MarkerManager.Instance.Creat(enemys);
-        GameObject.Find("Main Camera").gameObject.GetComponent<PointerMove>().enabled = true;
+        GameObject.Find("Main Camera").GetComponent<PointerMove>().enabled = true;
     }
     #endregion 
     void Update()

@@ -8,7 +8,7 @@ using UnityEngine;
 class GameObjectManager : AObjectManager<GameObject>
 {
     // 控制生成的Car的名字
-    private static int indexManager = 0;
+    private static int nextId = 0;
     /// <summary>
     /// id comes from a static counter, so every manager, of any kind, gets a unique number in
     /// creation order.
@@ -22,7 +22,7 @@ class GameObjectManager : AObjectManager<GameObject>
     public GameObjectManager(GameObject template)
     {
         // 分配识别码并+1
-        id = indexManager++;
+        id = nextId++;
 
         // 获得模板
         this.template = template;

@@ -189,7 +189,6 @@ class Hole : AFood
         Vector3 worldCenterOfMass = food.transform.TransformPoint(food.centerOfMass);
 
         Vector3 food2HoleVector = worldCenterOfMass - transform.position;
-        float foodRadius = Mathf.Pow(food.Size / Mathf.PI, 0.5f);
         // Counted as eaten only when it leaves the trigger below half the hole visual's height,
         // meaning it dropped through rather than sliding out sideways.
         if (food2HoleVector.y < -0.5f * transform.GetChild(0).localScale.y)

@@ -126,9 +126,7 @@ public class ItemManager : MonoBehaviour
     /// <param name="velocity">Velocity.</param>
     internal AItem Creat(int id, Vector3 position, Vector3 angles, Vector3 velocity)
     {
-        AItem element = Creat(id, position, angles);
-
-        return element;
+        return Creat(id, position, angles);
     }
 
     /// <summary>
@@ -167,7 +165,6 @@ public class ItemManager : MonoBehaviour
     /// <param name="id">Identifier.</param>
     internal int GetActiveCount(int id)
     {
-        int count = 0;
-        return count;
+        return 0;
     }
 }

@@ -47,26 +47,26 @@ class PlayerHole : Hole
 
     protected override void Update()
     {
-        // This check runs every frame while AllSocre is not above AISocre. If at most half of the
+        // This check runs every frame while AllScore is not above HolesScore. If at most half of the
         // enemies are under half the player's size, the level fails; otherwise the crown shows.
         // With 5 enemies, 5/2 is 2 by integer division, so 3 small enemies are needed to avoid
         // failing.
-        if (GameMain.Instance.AllSocre <= GameMain.Instance.AISocre)
+        if (GameMain.Instance.AllScore <= GameMain.Instance.HolesScore)
         {
-            int totalFail = 0;
-            Debug.Log("结束判断" + totalFail + "AI" + GameMain.Instance.allHoles.Count);
+            int smallEnemyCount = 0;
+            Debug.Log("结束判断" + smallEnemyCount + "AI" + GameMain.Instance.allHoles.Count);
             for (int i = 0; i < GameMain.Instance.enemys.Count; i++)
             {
                 if (GameMain.Instance.enemys[i].Size < GameMain.Instance.Player.Size/2)
                 {
-                    totalFail++;
+                    smallEnemyCount++;
                 }
 
             }
             
-            if (totalFail <= GameMain.Instance.enemys.Count/2)
+            if (smallEnemyCount <= GameMain.Instance.enemys.Count/2)
             {
-                Debug.Log("结束判断" + totalFail);
+                Debug.Log("结束判断" + smallEnemyCount);
 
                 gameFailed = true;
             }
@@ -121,16 +121,16 @@ class PlayerHole : Hole
         }
 
         // The threshold factor grows with level and is capped at 100. Winning needs Size ≥
-        // AllSocre × socreRate.
-        float socreRate = GameDefine.Score_Best + GameDefine.Score_Rate * GameMain.Instance.level;
+        // AllScore × scoreRate.
+        float scoreRate = GameDefine.Score_Best + GameDefine.Score_Rate * GameMain.Instance.level;
         if (GameDefine.Score_Best + GameDefine.Score_Rate * GameMain.Instance.level >= 100)
         { 
-            socreRate= 100;
+            scoreRate= 100;
         }
         
         
 
-        if (!isEatAll && Size >= GameMain.Instance.AllSocre * socreRate)
+        if (!isEatAll && Size >= GameMain.Instance.AllScore * scoreRate)
         {
             isEatAll = true;
 
@@ -140,7 +140,7 @@ class PlayerHole : Hole
         }
         else
         {
-            Debug.Log("总分"+ GameMain.Instance.AllSocre+ "分数"+ GameMain.Instance.AISocre);
+            Debug.Log("总分"+ GameMain.Instance.AllScore+ "分数"+ GameMain.Instance.HolesScore);
         }
 
     }

@@ -101,9 +101,7 @@ public class PlayerManager : MonoBehaviour {
     /// </summary>
     internal Hole Creat(int id, Vector3 position, Vector3 angles, Vector3 velocity)
     {
-        Hole entity = Creat(id, position, angles);
-
-        return entity;
+        return Creat(id, position, angles);
     }
     internal void Destory(Hole entity)
     {
@@ -117,16 +115,12 @@ public class PlayerManager : MonoBehaviour {
     }
     internal Hole CreatCarFormID(int id)
     {
-        Hole entity = (Hole)Managers[id].Creat(transform, Vector3.zero, Vector3.zero);
-
-        return entity;
+        return (Hole)Managers[id].Creat(transform, Vector3.zero, Vector3.zero);
     }
 
     internal Hole CreatCarFormID(int id, Transform trans)
     {
-        Hole entity = (Hole)Managers[id].Creat(trans, Vector3.zero, Vector3.zero);
-
-        return entity;
+        return (Hole)Managers[id].Creat(trans, Vector3.zero, Vector3.zero);
     }
     #endregion
 }

@@ -15,7 +15,7 @@ class SceneCellPart : AEntity, IComparer<Food>
     /// Sums every food, including inactive ones already eaten, so the total stays fixed for the
     /// whole level.
     /// </summary>
-    public float AllSocre
+    public float AllScore
     {
         get
         {

@@ -37,11 +37,11 @@ class SceneManager : MonoBehaviour
 
 	Dictionary<int, EntityManager> assetMangers = new Dictionary<int, EntityManager>();
     
-    public float AllSocre
+    public float AllScore
     {
         get
         {
-            float allSocre = 0;
+            float allScore = 0;
             // Reads zero until NewScene has built the map.
             if (partMap != null)
             {
@@ -49,22 +49,22 @@ class SceneManager : MonoBehaviour
                 {
                     for (int j = 0; j < sceneSize; j++)
                     {
-                        allSocre += partMap[i, j].AllSocre;
+                        allScore += partMap[i, j].AllScore;
                     }
                 }
             }
-            return allSocre;
+            return allScore;
         }
     }
 
-    public float CellSocre
+    public float CellScore
     {
         get
         {
-            float allSocre = AllSocre;
+            float allScore = AllScore;
             // Average score per tile; for example a total of 500 on a 10 by 10 map gives 5.
-            allSocre = allSocre / sceneSize / sceneSize;
-            return allSocre;
+            allScore = allScore / sceneSize / sceneSize;
+            return allScore;
         }
     }
 

@@ -129,8 +129,8 @@ internal class UI_GamePlay : AUIBase {
         }
 
         Xing.transform.localPosition = Vector3.up * Screen.height * 0.2f * (Mathf.Sin(Time.time * 3) + 1);
-        // Full bar means player size equals 60% of AllSocre; a zero AllSocre divides by zero.
-        slider.value = GameMain.Instance.Player.Size / (GameMain.Instance.AllSocre * 0.6f);
+        // Full bar means player size equals 60% of AllScore; a zero AllScore divides by zero.
+        slider.value = GameMain.Instance.Player.Size / (GameMain.Instance.AllScore * 0.6f);
         
     }
 
