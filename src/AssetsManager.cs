@@ -39,17 +39,17 @@ class AssetsManager : MonoBehaviour
 
     /// <summary>
     /// Each 0.1 s tick adds 0.1 on the tick that calls TableManager.Load, and 0.05 otherwise. If
-    /// Load sets the instance at once, p reaches about 1 after 19 ticks, and one more tick sets
-    /// loaded. Both events are invoked without null checks. loaded is never reset, so a second call
-    /// runs onFinish immediately.
+    /// Load sets the instance at once, progress reaches about 1 after 19 ticks, and one more tick
+    /// sets loaded. Both events are invoked without null checks. loaded is never reset, so a second
+    /// call runs onFinish immediately.
     /// </summary>
     IEnumerator LoadMain(GameEvent<float> showProgress, GameEvent onFinish)
     {
-        float p = 0;
+        float progress = 0;
         while (!loaded)
         {
             //加载进度小于1
-            if (p < 1)
+            if (progress < 1)
             {
                 //如果没有持有表格实例
                 if (TableManager.Instance == null)
@@ -57,12 +57,12 @@ class AssetsManager : MonoBehaviour
                     //开始加载
                     TableManager.Load();
                     //装入表格耗费0.1的进度
-                    p += 0.1f;
+                    progress += 0.1f;
                 }
                 else
                 {
                     //翻译文件的分割耗费0.05的进度
-                    p += 0.05f;
+                    progress += 0.05f;
                 }
             }
             else
@@ -71,7 +71,7 @@ class AssetsManager : MonoBehaviour
                 loaded = true;
             }
             //控制油条
-            showProgress(p);
+            showProgress(progress);
 
             yield return new WaitForSeconds(0.1f);
         }

@@ -287,8 +287,7 @@ class CarMovement : ASimulationMovement
             {
                 return Vector3.zero;
             }
-            var turnOrder = Vector3.up * controller.GetRotateY();
-            return turnOrder;
+            return Vector3.up * controller.GetRotateY();
         }
     }
 
@@ -312,22 +311,22 @@ class CarMovement : ASimulationMovement
 
     internal override Vector3 GetTurnAccelerate()
     {
-        Vector3 turnOrder = Vector3.zero;
+        Vector3 turnAccelerate = Vector3.zero;
         if (TurnOrder.y > 0)
         {
-            turnOrder += Vector3.up * maxTurnAngularVelocity.yUp * TurnOrder.y;
+            turnAccelerate += Vector3.up * maxTurnAngularVelocity.yUp * TurnOrder.y;
         }
         else if (TurnOrder.y < 0)
         {
-            turnOrder += Vector3.up * maxTurnAngularVelocity.yDown * TurnOrder.y;
+            turnAccelerate += Vector3.up * maxTurnAngularVelocity.yDown * TurnOrder.y;
         }
         // Steering scales with forward speed, so a standing car cannot turn and reversing flips
         // the turn direction. 8.3333333 is the forward speed that gives full turn strength.
-        var angle = LocalVelocity.z / 8.3333333f;
+        var speedFactor = LocalVelocity.z / 8.3333333f;
 
-        turnOrder *= angle;
+        turnAccelerate *= speedFactor;
 
-        return turnOrder;
+        return turnAccelerate;
     }
 
     internal override void Init()
@@ -336,19 +335,18 @@ class CarMovement : ASimulationMovement
 
     internal override void UpdateTurn(float deltaTime)
     {
-        var velocityRate = VelocityRate;
         Rigidbody.AddTorque(GetTurnAccelerate(), ForceMode.Acceleration);
     }
 
     internal override void UpdateVelocity(float deltaTime)
     {
 
-        Vector3 Velocity = GetAllLocalVelocityChange();
+        Vector3 velocityChange = GetAllLocalVelocityChange();
 
         Vector3 velocity2World = Vector3.zero;
-        velocity2World += transform.right * Velocity.x;
-        velocity2World += transform.up * Velocity.y;
-        velocity2World += transform.forward * Velocity.z;
+        velocity2World += transform.right * velocityChange.x;
+        velocity2World += transform.up * velocityChange.y;
+        velocity2World += transform.forward * velocityChange.z;
         // The result is a velocity change per second in local axes, mapped onto world axes and
         // applied as acceleration, so mass is ignored.
         Rigidbody.AddForce(velocity2World, ForceMode.Acceleration);

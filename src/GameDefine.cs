@@ -51,12 +51,12 @@ internal class GameDefine
         get
         {
             // Text before the '|' is English, after it Chinese; a value set without '|' makes
-            // arry[1] throw when IsTranslate is true.
-            string[] arry = rateTitle.Split('|');
+            // parts[1] throw when IsTranslate is true.
+            string[] parts = rateTitle.Split('|');
             if (!AndroidSDK.Instance.IsTranslate())
-                return arry[0];
+                return parts[0];
             else
-                return arry[1];
+                return parts[1];
         }
         set
         {
@@ -67,11 +67,11 @@ internal class GameDefine
     {
         get
         {
-            string[] arry = rateMessage.Split('|');
+            string[] parts = rateMessage.Split('|');
             if (!AndroidSDK.Instance.IsTranslate())
-                return arry[0];
+                return parts[0];
             else
-                return arry[1];
+                return parts[1];
         }
         set
         {
@@ -83,11 +83,11 @@ internal class GameDefine
     {
         get
         {
-            string[] arry = rateok.Split('|');
+            string[] parts = rateok.Split('|');
             if (!AndroidSDK.Instance.IsTranslate())
-                return arry[0];
+                return parts[0];
             else
-                return arry[1];
+                return parts[1];
         }
         set
         {
@@ -98,11 +98,11 @@ internal class GameDefine
     {
         get
         {
-            string[] arry = rateCancel.Split('|');
+            string[] parts = rateCancel.Split('|');
             if (!AndroidSDK.Instance.IsTranslate())
-                return arry[0];
+                return parts[0];
             else
-                return arry[1];
+                return parts[1];
         }
         set
         {
@@ -114,11 +114,11 @@ internal class GameDefine
 
         get
         {
-            string[] arry = rateBackStr.Split('|');
+            string[] parts = rateBackStr.Split('|');
             if (!AndroidSDK.Instance.IsTranslate())
-                return arry[0];
+                return parts[0];
             else
-                return arry[1];
+                return parts[1];
         }
         set
         {

@@ -5,24 +5,22 @@ public class GenerateChineseWords
 
     public static string GenerateChineseWord()
     {
-        string s= string.Empty;
         // Both name files are loaded every call; each holds comma-separated names and a missing
         // file throws here.
         string ch = ((TextAsset)(Resources.Load("Name/CNName"))).text;
         string en = ((TextAsset)(Resources.Load("Name/ENName"))).text;
-        string[] array;
+        string[] names;
         if (!AndroidSDK.Instance.IsTranslate())
         {
-            array = en.Split(',');
+            names = en.Split(',');
         }
         else
         {
-            array = ch.Split(',');
+            names = ch.Split(',');
         }
-        Debug.Log(array.Length);
+        Debug.Log(names.Length);
         // Random.Range with ints excludes the upper bound, so any index up to Length - 1 can be
         // picked.
-        s = array[UnityEngine.Random.Range(0, array.Length)];
-        return s;
+        return names[UnityEngine.Random.Range(0, names.Length)];
     }
 }

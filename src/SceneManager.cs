@@ -32,7 +32,7 @@ class SceneManager : MonoBehaviour
     private List<int> coumnNum=new List<int>();
     private List<int> lineNum = new List<int>();
 
-	int nowPatrX = -1;
+	int nowPartX = -1;
 	int nowPartZ = -1;
 
 	Dictionary<int, EntityManager> assetMangers = new Dictionary<int, EntityManager>();
@@ -61,10 +61,8 @@ class SceneManager : MonoBehaviour
     {
         get
         {
-            float allScore = AllScore;
             // Average score per tile; for example a total of 500 on a 10 by 10 map gives 5.
-            allScore = allScore / sceneSize / sceneSize;
-            return allScore;
+            return AllScore / sceneSize / sceneSize;
         }
     }
 
@@ -144,7 +142,7 @@ class SceneManager : MonoBehaviour
     {
 		// Resetting the last tile forces the next UpdateScene to re-centre the map even when the
 		// player stands in the same tile.
-		nowPatrX = -1;
+		nowPartX = -1;
 		nowPartZ = -1;
         if (partMap != null)
         {
@@ -172,8 +170,7 @@ class SceneManager : MonoBehaviour
 		// Wraps the rounded tile coordinate into 0 to mapSizeX - 1, negatives included; with 10
 		// tiles of 120, x = -130 rounds to -1 and maps to 9. mapSizeX is used for both axes, so
 		// the map has to stay square.
-		int nowPostt=(Mathf.RoundToInt (point / cellSize) % mapSizeX + mapSizeX) % mapSizeX;
-		return nowPostt;
+		return (Mathf.RoundToInt (point / cellSize) % mapSizeX + mapSizeX) % mapSizeX;
 	}
 	//地图中央坐标
 	private Vector3 MapCenter()
@@ -238,31 +235,30 @@ class SceneManager : MonoBehaviour
         {
             posZ = MapZ_Max() + (posZ - MapZ_Min());
         }
-        Vector3 offset = new Vector3(posX, objTrans.localPosition.y, posZ);
-        objTrans.localPosition = offset;
+        objTrans.localPosition = new Vector3(posX, objTrans.localPosition.y, posZ);
     }
    
     /// <summary>
     /// 从X或Y轴中获取参考格子
     /// </summary>
-    /// <param name="point"></param>
-    /// <param name="coumlOrline"></param>
+    /// <param name="tile"></param>
+    /// <param name="order"></param>
     /// <returns></returns>
-	private int MovnumFromInpart(int pont, List<int> coumlOrline)
+	private int MovnumFromInpart(int tile, List<int> order)
     {
         // Returns how far the tile is from the middle of the ordered list; with 10 entries and the
         // tile at position 7 this gives 5 - 7 = -2. An index not in the list counts as position
         // Count.
         int partNum = 0;
-        for (int i = 0; i < coumlOrline.Count; i++)
+        for (int i = 0; i < order.Count; i++)
         {
-            if (pont == coumlOrline[i])
+            if (tile == order[i])
             {
                 break;
             }
             partNum++;
         }
-        return coumlOrline.Count / 2 - partNum;
+        return order.Count / 2 - partNum;
     }
 	/// <summary>
 	/// 配置新的地图瓦片以适配新的参考格子
@@ -272,7 +268,7 @@ class SceneManager : MonoBehaviour
 	private void SetMapFromPart(int x,int z)
 	{
 		// The map is only rebuilt when the player enters a new tile.
-		if (x == nowPatrX && z == nowPartZ)
+		if (x == nowPartX && z == nowPartZ)
 			return;
 		int movX = MovnumFromInpart (x, coumnNum);
         int movZ = MovnumFromInpart(z, lineNum);
@@ -308,7 +304,7 @@ class SceneManager : MonoBehaviour
                 MovCoumnFront();
             }
         }
-        nowPatrX = x;
+        nowPartX = x;
         nowPartZ = z;
         // Listeners are told after every move so they can re-place objects on the new layout.
         if (mapMov != null)
@@ -430,11 +426,11 @@ class SceneManager : MonoBehaviour
 		// The southernmost row moves one tile height past the northern edge; the row X comes from
 		// column 0, and all columns share the same Z.
 		int oldLine=lineNum[0];
-		float y = partMap [0, lineNum[lineNum.Count - 1]].transform.localPosition.z+partH;
+		float offsetZ = partMap [0, lineNum[lineNum.Count - 1]].transform.localPosition.z+partH;
 		for (int title = 0; title < mapSizeX; title++) {
-			Debug.Log(partMap [title, oldLine].transform.name+"====>>"+y);
+			Debug.Log(partMap [title, oldLine].transform.name+"====>>"+offsetZ);
 			Vector3 curPos=partMap[title,oldLine].transform.localPosition;
-			Vector3 newPos=new Vector3(curPos.x,0,y);
+			Vector3 newPos=new Vector3(curPos.x,0,offsetZ);
 			partMap [title, oldLine].transform.localPosition = newPos;
 			partMap [title, oldLine].UpdatePosition ();
 		}
@@ -470,11 +466,11 @@ class SceneManager : MonoBehaviour
 		Debug.Log("向后移动一格");
 		int oldLine=lineNum[lineNum.Count-1];
 		// The northernmost row moves one tile height below the southern edge.
-		float y = partMap [0, lineNum[0]].transform.localPosition.z-partH;
+		float offsetZ = partMap [0, lineNum[0]].transform.localPosition.z-partH;
 		for (int title = 0; title < mapSizeX; title++) {
-			Debug.Log(partMap [title, oldLine].transform.name+"====>>"+y);
+			Debug.Log(partMap [title, oldLine].transform.name+"====>>"+offsetZ);
 			Vector3 curPos=partMap[title,oldLine].transform.localPosition;
-			Vector3 newPos=new Vector3(curPos.x,0,y);
+			Vector3 newPos=new Vector3(curPos.x,0,offsetZ);
 			partMap [title, oldLine].transform.localPosition = newPos;
 			partMap [title, oldLine].UpdatePosition ();
 		}

@@ -82,14 +82,14 @@ public class ACarScheme
     {
         // Format is key_value pairs separated by '|'. A malformed pair throws FormatException or
         // IndexOutOfRangeException, and a repeated key throws ArgumentException.
-        string[] nums = bodyNumbers.Split('|');
-        foreach (var item in nums)
+        string[] bodyPairs = bodyNumbers.Split('|');
+        foreach (var item in bodyPairs)
         {
             string[] kv = item.Split('_');
             bodyColorDict.Add(int.Parse(kv[0]), int.Parse(kv[1]));
         }
-        string[] nums2 = roofNumbers.Split('|');
-        foreach (var item in nums2)
+        string[] roofPairs = roofNumbers.Split('|');
+        foreach (var item in roofPairs)
         {
             string[] kv = item.Split('_');
             roofColorDict.Add(int.Parse(kv[0]), int.Parse(kv[1]));

@@ -162,25 +162,25 @@ class TableManager
     }
     private Dictionary<int, ATableBase> LoadTabel(Tables table)
     {
-        Dictionary<int, ATableBase> tabel = new Dictionary<int, ATableBase>();
+        Dictionary<int, ATableBase> rows = new Dictionary<int, ATableBase>();
 
         TextAsset txtAssets = Resources.Load<TextAsset>(GetPath(table));
 
         // Blank lines are dropped, and lines starting with '#' are skipped as comments. When an ID
         // repeats, only the first row is kept, though the later row has already cloned its model.
-        string[] cfigs = txtAssets.text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
-        foreach (var item in cfigs)
+        string[] lines = txtAssets.text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+        foreach (var item in lines)
         {
             if (item.IndexOf("#") == 0) continue;
-            ATableBase tabelb = LoadConfig(table, item);
-            if (tabelb != null && !tabel.ContainsKey(tabelb.ID))
+            ATableBase row = LoadConfig(table, item);
+            if (row != null && !rows.ContainsKey(row.ID))
             {
-                tabel.Add(tabelb.ID, tabelb);
+                rows.Add(row.ID, row);
             }
 
         }
 
-        return tabel;
+        return rows;
     }
     private ATableBase LoadConfig(Tables table, string config)
     {
