@@ -13,7 +13,7 @@ public abstract class ATask
 
     public abstract bool IsFinshed();
 
-    public virtual void OnActiveTime(float delayTime) { }
+    public virtual void OnActiveTime(float elapsedTime) { }
     public virtual void OnComboOnce() { }
     public virtual void OnGetACar() { }
     public virtual void OnGetADiamond() { }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ActiveForNoUseItemTask : ActiveTask
 {
-    bool isGoNext = true;
+    bool isCounting = true;
 
     public ActiveForNoUseItemTask()
     {
@@ -15,11 +15,11 @@ public class ActiveForNoUseItemTask : ActiveTask
     /// Time counts only until the first item is picked up. After that the count stays where it is
     /// until ClearZero starts the task again.
     /// </summary>
-    public override void OnActiveTime(float delayTime)
+    public override void OnActiveTime(float elapsedTime)
     {
-        if (isGoNext)
+        if (isCounting)
         {
-            currentCount += delayTime;
+            currentCount += elapsedTime;
             // TaskBest keeps the highest progress ratio reached by any task.
             if (currentCount / targetCount > GameSave.Instance.TaskBest)
             {
@@ -29,12 +29,12 @@ public class ActiveForNoUseItemTask : ActiveTask
     }
     public override void OnGetAItem()
     {
-        isGoNext = false;
+        isCounting = false;
     }
     public override void ClearZero()
     {
         base.ClearZero();
-        isGoNext = true;
+        isCounting = true;
     }
 
 }

@@ -34,9 +34,9 @@ public class ActiveTask : ATask
     /// <summary>
     /// Adds elapsed time. The ratio goes to TaskBest if higher, e.g. 45 of 60 gives 0.75.
     /// </summary>
-    public override void OnActiveTime(float delayTime)
+    public override void OnActiveTime(float elapsedTime)
     {
-        currentCount += delayTime;
+        currentCount += elapsedTime;
         if (currentCount / targetCount > GameSave.Instance.TaskBest)
         {
             GameSave.Instance.TaskBest = currentCount / targetCount;
@@ -52,7 +52,6 @@ public class ActiveTask : ATask
     {
         ChineseText = CN_text;
         EnglishText = EU_text;
-        // Stored as a float so that the progress ratio uses float division.
-        targetCount = target * 1f;
+        targetCount = target;
     }
 }

@@ -37,7 +37,7 @@ public class ComboTask : ATask
     {
         ChineseText = CN_text;
         EnglishText = EU_text;
-        targetCount = target * 1f;
+        targetCount = target;
     }
     public override string GetText()
     {

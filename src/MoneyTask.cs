@@ -35,7 +35,7 @@ public class MoneyTask : ATask
     {
         ChineseText = CN_text;
         EnglishText = EU_text;
-        targetCount = target * 1f;
+        targetCount = target;
     }
 
     public override string GetText()

@@ -26,7 +26,7 @@ public class WealthTask : ATask
     public override void OnGetACar()
     {
         // Recomputed from PropertyManager each time, e.g. 2 cars of a target of 5 gives 0.4.
-        currentCount = PropertyManager.Instance.GetUnlockCarCount() * 1f;
+        currentCount = PropertyManager.Instance.GetUnlockCarCount();
         if (currentCount / targetCount > GameSave.Instance.TaskBest)
         {
             GameSave.Instance.TaskBest = currentCount / targetCount;
@@ -41,7 +41,7 @@ public class WealthTask : ATask
     {
         ChineseText = CN_text;
         EnglishText = EU_text;
-        targetCount = target * 1f;
+        targetCount = target;
     }
 
     public override string GetText()

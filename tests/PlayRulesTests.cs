@@ -440,7 +440,7 @@ public class PlayRulesTests : EngineTest
             Assert.Equal(12f, Get(Assert.IsType<State_GameEnd>(Result("0", 1, false)), "useTime"));
             Assert.IsType<State_GameEnd>(Result("1", 0, false));
             Assert.IsType<State_GameEnd>(Result("1", 1, true)); // revived once already
-            Assert.True((bool)Get(Assert.IsType<State_GameReBorn>(Result("1", 1, false, yes)), "tiemOut"));
+            Assert.True((bool)Get(Assert.IsType<State_GameReBorn>(Result("1", 1, false, yes)), "timeOut"));
             Assert.IsType<State_GameEnd>(Result("1", 1, false, no));
         }
         finally

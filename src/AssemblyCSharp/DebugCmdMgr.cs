@@ -17,7 +17,7 @@ namespace AssemblyCSharp {
 
         public void RegisterCommandCallback(string commandString, DebugCommand commandCallback) {
             // Hashtable.Add throws on a duplicate name.
-            _cmdTable.Add(commandString.ToLower(), new DebugCommand(commandCallback));
+            _cmdTable.Add(commandString.ToLower(), commandCallback);
         }
 
         public void EvalInputString(string inputString) {

@@ -34,14 +34,14 @@ namespace StateMachines
             {
                 // NextState is read once, before ExitState, so a state must set its target before
                 // calling ChangeState. Null means stay put.
-                var nestState = mCurrentState.NextState;
-                if (nestState != null)
+                var nextState = mCurrentState.NextState;
+                if (nextState != null)
                 {
-                    Debug.Log(fromState.GetType() + " 状态切换至 " + nestState.GetType());
+                    Debug.Log(fromState.GetType() + " 状态切换至 " + nextState.GetType());
                     if (mCurrentState != null)
                         mCurrentState.ExitState();
                     mlastState = mCurrentState;
-                    mCurrentState = nestState;
+                    mCurrentState = nextState;
                     // The old state exits before the new one enters. The new state is already
                     // current while entering, so it may call ChangeState from InitState.
                     mCurrentState.EnterState(mlastState, this);
@@ -71,7 +71,7 @@ namespace StateMachines
         /// After this, Update does nothing and every ChangeState returns false. ExitState is not
         /// called.
         /// </summary>
-        protected void CloseStateMachin()
+        protected void CloseStateMachine()
         {
             mlastState = null;
             mCurrentState = null;

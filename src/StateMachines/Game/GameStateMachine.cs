@@ -12,7 +12,7 @@ namespace StateMachines.Game
         internal GameRule rule;
         internal bool reborned = false;
         internal Vector3 rebornPos = Vector3.zero;
-        internal Vector3 rebornAugle = Vector3.zero;
+        internal Vector3 rebornAngle = Vector3.zero;
 
         public GameStateMachine(GameEvent StateOverCall) : base()
         {

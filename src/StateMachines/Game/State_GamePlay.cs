@@ -14,12 +14,12 @@ namespace StateMachines.Game
         /// The field initializer runs when the state is constructed. "Main Camera/Tip" with a child
         /// "First" must already exist then, or this throws.
         /// </summary>
-        GameObject palyEffect = GameObject.Find("Main Camera/Tip").transform.Find("First").gameObject;
+        GameObject playEffect = GameObject.Find("Main Camera/Tip").transform.Find("First").gameObject;
         float timeUse;
         float dt;
         internal override void InitState()
         {
-            palyEffect.SetActive(false);
+            playEffect.SetActive(false);
 
             ui = (UI_GamePlay)UIManager.Instance.GetUI("UI_GamePlay");
             GameMain.Instance.GameStart();
@@ -47,8 +47,8 @@ namespace StateMachines.Game
         {
             ui = (UI_GamePlay)UIManager.Instance.GetUI("UI_GamePlay");
             ui.gameObject.SetActive(false);
-            palyEffect.GetComponent<EffectTimeTrigger>().OnFinish = Next;
-            palyEffect.SetActive(true);
+            playEffect.GetComponent<EffectTimeTrigger>().OnFinish = Next;
+            playEffect.SetActive(true);
         }
         void Next()
         {

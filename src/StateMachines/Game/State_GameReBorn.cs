@@ -9,17 +9,17 @@ namespace StateMachines.Game
     {
         UI_GameReborn ui;
         private IState next;
-        private bool tiemOut;
+        private bool timeOut;
         private float countDown;
         public State_GameReBorn(bool _timeOut) : base()
         {
-            tiemOut = _timeOut;
+            timeOut = _timeOut;
         }
         internal override void InitState()
         {
             // Banks the score so the resumed play continues from it.
             GameSave.Instance.Save_Score = GameSave.Instance.CurrentScore;
-            ReBorninit(tiemOut);
+            ReBorninit(timeOut);
             
         }
         void GoNext()
@@ -52,11 +52,11 @@ namespace StateMachines.Game
                 }
             }
         }
-        private void ReBorninit(bool tiemOut)
+        private void ReBorninit(bool timeOut)
         {
             
             // 如果不是超时，重新创建玩家
-            if (!tiemOut)
+            if (!timeOut)
             {
                 GameMain.Instance.Player = PlayerManager.Instance.Creat(0, Vector3.zero, Vector3.zero);
                 GameMain.Instance.Player.GetName().text = GameSave.Instance.SaveName;

@@ -22,7 +22,7 @@ namespace StateMachines.Game
         {
             delaytime = 0.5f;
         }
-        void DelaySwicthState()
+        void DelaySwitchState()
         {
             // Goes straight to the end if this machine has already revived, the INTERSTITIAL flag
             // is not "1", or GameDefine.Reborn is 0.
@@ -44,9 +44,9 @@ namespace StateMachines.Game
             }
         }
 
-        void GoNext(bool goon)
+        void GoNext(bool revive)
         {
-            if (goon)
+            if (revive)
             {
                 // Marks the revive as used, so one GameStateMachine allows a single revive.
                 stateMachine.reborned = true;
@@ -85,13 +85,13 @@ namespace StateMachines.Game
         public override void UpdateState(float deltaTime)
         {
 
-            // DelaySwicthState runs once, when delaytime crosses zero.
+            // DelaySwitchState runs once, when delaytime crosses zero.
             if (delaytime>0)
             {
                 delaytime -= deltaTime;
                 if (delaytime<=0)
                 {
-                    DelaySwicthState();
+                    DelaySwitchState();
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace StateMachines.Game.GameRound
         {
             if (onGameOver!=null)
             {
-                CloseStateMachin();
+                CloseStateMachine();
                 onGameOver();
                 onGameOver = null;
             }

@@ -8,7 +8,7 @@ namespace StateMachines.Game.GameRound
     /// </summary>
     class State_GameRound_Consequence : AState
     {
-        private Vector3 dirction;
+        private Vector3 direction;
         private float timeCount;
         protected override void InitState()
         {
@@ -28,9 +28,9 @@ namespace StateMachines.Game.GameRound
                 stateMachine.GameOver();
             }
         }
-        public State_GameRound_Consequence(Vector3 dirction)
+        public State_GameRound_Consequence(Vector3 direction)
         {
-            this.dirction = dirction; 
+            this.direction = direction; 
         }
         public override IState NextState
         {

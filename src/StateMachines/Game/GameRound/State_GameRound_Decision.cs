@@ -13,9 +13,9 @@ namespace StateMachines.Game.GameRound
         /// next must be set before ChangeState, because ChangeState reads NextState. The chosen
         /// direction is carried into the Consequence state.
         /// </summary>
-        void SetDecision(Vector3 dirction)
+        void SetDecision(Vector3 direction)
         {
-            next = new State_GameRound_Consequence(dirction);
+            next = new State_GameRound_Consequence(direction);
             stateMachine.ChangeState(this);
         }
         public override IState NextState
