@@ -8,10 +8,10 @@ public abstract class ATask
     public float targetCount;
     public string ChineseText;
     public string EnglishText;
-    public bool isFirstFinshed = true;
+    public bool isFirstFinished = true;
     public abstract void SetTask(string CN_text, string EU_text, int target);
 
-    public abstract bool IsFinshed();
+    public abstract bool IsFinished();
 
     public virtual void OnActiveTime(float elapsedTime) { }
     public virtual void OnComboOnce() { }

@@ -23,7 +23,7 @@ public class ActiveTask : ATask
     /// <summary>
     /// Finished once currentCount reaches targetCount.
     /// </summary>
-    public override bool IsFinshed()
+    public override bool IsFinished()
     {
         if (currentCount >= targetCount)
         {

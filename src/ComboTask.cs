@@ -8,7 +8,7 @@ public class ComboTask : ATask
     /// <summary>
     /// Finished once currentCount reaches targetCount.
     /// </summary>
-    public override bool IsFinshed()
+    public override bool IsFinished()
     {
         if (currentCount >= targetCount)
         {

@@ -5,7 +5,7 @@ public class MoneyTask : ATask
     public MoneyTask()
     {
     }
-    public override bool IsFinshed()
+    public override bool IsFinished()
     {
         if (currentCount >= targetCount)
         {

@@ -31,7 +31,7 @@ public class SoundManager : MonoBehaviour
         _instance = this;
     }
 
-    public AudioClip NewClicp//背景音乐随机
+    public AudioClip NewClip//背景音乐随机
     {
         get
         {
@@ -70,7 +70,7 @@ public class SoundManager : MonoBehaviour
         {
             if (!BgMusic.isPlaying)
             {
-                BgMusic.clip = NewClicp;
+                BgMusic.clip = NewClip;
                 BgMusic.Play();
             }
         }

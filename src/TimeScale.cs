@@ -35,7 +35,7 @@ public class TimeScale
     /// <summary>
     /// 暂停控制
     /// </summary>
-    public static bool Pasue
+    public static bool Pause
     {
         get
         {

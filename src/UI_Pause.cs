@@ -24,7 +24,7 @@ internal class UI_Pause : AUIBase {
         this.goRestart = goRestart;
         // Unpausing rides on onClose, so every way of closing the screen resumes the game.
         onClose = new GameEvent(ResetPause);
-        TimeScale.Pasue = true;
+        TimeScale.Pause = true;
     }
 
     private void ContinueClick() {
@@ -49,6 +49,6 @@ internal class UI_Pause : AUIBase {
     }
 
     void ResetPause() {
-        TimeScale.Pasue = false;
+        TimeScale.Pause = false;
     }
 }

@@ -75,7 +75,7 @@ class UI_Win : AUIBase {
 		onClose = new GameEvent (ResetPause);
 		onClose += gameEvent;
 
-		TimeScale.Pasue = true;
+		TimeScale.Pause = true;
 		
 			Tip.text = "时间+90s";
 			
@@ -137,6 +137,6 @@ class UI_Win : AUIBase {
     void ResetPause()
     {
         Debug.Log("dddd");
-        TimeScale.Pasue = false;
+        TimeScale.Pause = false;
     }
 }

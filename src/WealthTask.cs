@@ -12,7 +12,7 @@ public class WealthTask : ATask
     public WealthTask()
     {
     }
-    public override bool IsFinshed()
+    public override bool IsFinished()
     {
         // Refreshes currentCount and TaskBest before the check.
         OnGetACar();

@@ -31,7 +31,7 @@ public abstract class EngineTest : IDisposable
         before = roots.ToList();
         PlayerPrefs.DeleteAll();
         Lang = "en_US.UTF-8";
-        TimeScale.Pasue = TimeScale.HangUp = false;
+        TimeScale.Pause = TimeScale.HangUp = false;
         TimeScale.TimeZoom = 1;
     }
 
@@ -39,7 +39,7 @@ public abstract class EngineTest : IDisposable
     {
         foreach (Transform root in roots.Except(before).ToList()) UnityEngine.Object.Destroy(root.gameObject);
         Lang = lang;
-        TimeScale.Pasue = TimeScale.HangUp = false;
+        TimeScale.Pause = TimeScale.HangUp = false;
         TimeScale.TimeZoom = 1;
     }
 

@@ -33,16 +33,16 @@ public class LibraryTests : EngineTest
         money.ClearZero();
         money.OnGetADiamond(); // 1 of 4 again: a lower ratio keeps the best
         Assert.Equal((1f, 0.75f), (money.currentCount, Best));
-        Assert.False(combo.IsFinshed());
+        Assert.False(combo.IsFinished());
         combo.currentCount = 4;
-        Assert.True(combo.IsFinshed());
+        Assert.True(combo.IsFinished());
 
         var active = new ActiveTask();
         active.SetTask("在线", "Online", 60);
         active.OnActiveTime(50);
-        Assert.False(active.IsFinshed());
+        Assert.False(active.IsFinished());
         active.OnActiveTime(20);
-        Assert.True(active.IsFinshed());
+        Assert.True(active.IsFinished());
         Assert.Equal(1f, Best); // 70 of 60, read as at most 1
 
         Assert.Equal("Diamonds", money.GetText());
@@ -69,10 +69,10 @@ public class LibraryTests : EngineTest
     {
         var wealth = new WealthTask();
         wealth.SetTask("", "", 2);
-        Assert.False(wealth.IsFinshed()); // only the free car 0
+        Assert.False(wealth.IsFinished()); // only the free car 0
         Assert.Equal((1f, 0.5f), (wealth.currentCount, Best));
         wealth.SetTask("", "", 1);
-        Assert.True(wealth.IsFinshed());
+        Assert.True(wealth.IsFinished());
         Assert.Equal(1f, Best);
     }
 
@@ -309,10 +309,10 @@ public class LibraryTests : EngineTest
     {
         TimeScale.TimeZoom = 2;
         Assert.Equal(2f, Time.timeScale);
-        TimeScale.Pasue = true;
+        TimeScale.Pause = true;
         Assert.Equal(0f, Time.timeScale);
         TimeScale.HangUp = true;
-        TimeScale.Pasue = false;
+        TimeScale.Pause = false;
         TimeScale.TimeZoom = 0.5f;
         Assert.Equal(0f, Time.timeScale); // still hung up
         TimeScale.HangUp = false;
