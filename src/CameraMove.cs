@@ -48,9 +48,9 @@ public class CameraMove : MonoBehaviour
        
             if (GameMain.Instance.Player != null)
             {
-            // Growth factor: growth = (Radius / 72) ^ HoleGrowRate, so 0 at radius 0 and 1 at radius
-            // 72. For example, radius 36 with rate 2 gives 0.25. The Lerps clamp, so radii above
-            // 72 stay at the max values.
+            // Growth factor: growth = (Radius / 72) ^ HoleGrowRate, so 0 at radius 0 and 1 at
+            // radius 72. For example, radius 36 with rate 2 gives 0.25. The Lerps clamp, so radii
+            // above 72 stay at the max values.
             float growth =  GameMain.Instance.Player.Radius / 72f;
 
 

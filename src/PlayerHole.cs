@@ -47,8 +47,8 @@ class PlayerHole : Hole
 
     protected override void Update()
     {
-        // This check runs every frame while AllScore is not above HolesScore. If at most half of the
-        // enemies are under half the player's size, the level fails; otherwise the crown shows.
+        // This check runs every frame while AllScore is not above HolesScore. If at most half of
+        // the enemies are under half the player's size, the level fails; otherwise the crown shows.
         // With 5 enemies, 5/2 is 2 by integer division, so 3 small enemies are needed to avoid
         // failing.
         if (GameMain.Instance.AllScore <= GameMain.Instance.HolesScore)
